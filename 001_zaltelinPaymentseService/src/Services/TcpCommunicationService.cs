@@ -17,6 +17,11 @@ namespace zaltelin.Payments.eService.Services
         private bool isLastSendDataSucceeded = true;
         private bool isDisposed;
 
+        static TcpCommunicationService()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         /// <summary>
         /// This reports disconnected after a send timed out, even while the socket is still open.
         /// </summary>
@@ -38,7 +43,7 @@ namespace zaltelin.Payments.eService.Services
                     localPort = PortUtil.GetFirstFreePort(6000, 1000);
                     progress?.Report($"Nie podano portu przychodzącego wybrano {localPort}");
                 }
-                else if (PortUtil.CheckPort(localPort.Value))
+                else if (!PortUtil.CheckPort(localPort.Value))
                 {
                     throw new PortAlreadyInUseException($"Port {localPort.Value} jest już zajęty");
                 }
@@ -116,8 +121,8 @@ namespace zaltelin.Payments.eService.Services
                             continue;
                         }
                         bytes = await stream.ReadAsync(readBuffer, 0, readBuffer.Length);
-                        // Replies are decoded as Windows-1250. That code page is only available
-                        // once the CodePages provider has been registered.
+                        // Replies are decoded as Windows-1250, from the CodePages provider that the
+                        // static constructor registers.
                         result.Append(Encoding.GetEncoding("windows-1250").GetString(readBuffer, 0, bytes));
                     }
                     while (stream.DataAvailable);

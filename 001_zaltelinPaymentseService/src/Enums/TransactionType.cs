@@ -1,0 +1,10 @@
+namespace zaltelin.Payments.eService.Enums
+{
+    /// <summary>
+    /// Kind of transaction, sent as a number with TransactionBeginning.
+    /// </summary>
+    public enum TransactionType
+    {
+        Sale = 1
+    }
+}
