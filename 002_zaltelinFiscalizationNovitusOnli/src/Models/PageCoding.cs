@@ -1,0 +1,11 @@
+namespace zaltelin.Fiscalization.NovitusOnline.Models
+{
+    /// <summary>
+    /// Code page the printer is set to for texts.
+    /// </summary>
+    public enum PageCoding
+    {
+        Windows1250,
+        Iso88592
+    }
+}
