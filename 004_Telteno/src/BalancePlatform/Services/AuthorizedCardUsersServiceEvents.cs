@@ -1,7 +1,6 @@
 using System;
 using Telteno.Core.Client;
 using Telteno.Core.Options;
-using Telteno.HttpClient.Http;
 using Models = Telteno.BalancePlatform.Models;
 using Telteno.BalancePlatform.Client;
 using Telteno.Core;

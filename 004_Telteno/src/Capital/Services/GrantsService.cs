@@ -29,7 +29,7 @@ namespace Telteno.Capital.Services
         /// Fallback root for every endpoint path; it is used only when the injected HttpClient
         /// arrives with no BaseAddress, and even then it is passed through ConstructHostUrl first.
         /// </summary>
-        private const string BASE_URL = "https://balanceplatform-api-test.payments.example/capital/v1";
+        private const string BASE_URL = "https://balanceplatform-api-test.telteno.com/capital/v1";
 
         /// <summary>
         /// Shared by request serialization and by every response object this service builds, so the
