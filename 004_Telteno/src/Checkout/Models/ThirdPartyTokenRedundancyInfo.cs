@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+
+namespace Telteno.Checkout.Models
+{
+    /// <summary>
+    /// Redundancy data of a third-party token; its JSON is kept whole, so reading and writing it again loses nothing.
+    /// </summary>
+    public class ThirdPartyTokenRedundancyInfo
+    {
+        [JsonExtensionData]
+        public Dictionary<string, JsonElement> AdditionalProperties { get; set; } = new Dictionary<string, JsonElement>();
+    }
+}
