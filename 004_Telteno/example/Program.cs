@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Text.Json;
 using Microsoft.Extensions.DependencyInjection;
+using Telteno.BalancePlatform.Extensions;
+using Telteno.BalancePlatform.Models;
+using Telteno.BalancePlatform.Services;
 using Telteno.Capital.Models;
 using Telteno.Capital.Services;
 using Telteno.Core.Auth;
 using Telteno.Core.Client;
 using Telteno.Core.Options;
+using Telteno.Management.Extensions;
 using Telteno.Payment.Models;
 using Telteno.Payment.Services;
 
@@ -15,12 +20,10 @@ services.AddLogging();
 services.AddSingleton(new TeltenoOptionsProvider(new TeltenoOptions { ApiKey = "example-key", Host = args[0] }));
 services.AddSingleton(new JsonSerializerOptionsProvider(new JsonSerializerOptions()));
 services.AddSingleton<ITokenProvider<ApiKeyToken>, ApiKeyTokenProvider>();
+services.AddAllBalancePlatformServices();
+services.AddAllManagementServices();
 services.AddSingleton<GrantsServiceEvents>();
 services.AddHttpClient<IGrantsService, GrantsService>();
-services.AddSingleton<GrantOffersServiceEvents>();
-services.AddHttpClient<IGrantOffersService, GrantOffersService>();
-services.AddSingleton<GrantAccountsServiceEvents>();
-services.AddHttpClient<IGrantAccountsService, GrantAccountsService>();
 services.AddSingleton<PaymentsServiceEvents>();
 services.AddHttpClient<IPaymentsService, PaymentsService>();
 using var provider = services.BuildServiceProvider();
@@ -63,3 +66,26 @@ foreach (var number in new[] { "4111111111111111", "4111111111111112" })
     var result = (await payments.AuthoriseAsync(request)).Ok()!;
     Console.WriteLine($"Card ...{number[^4..]}: {result.ResultCode} {result.PspReference} {result.AuthCode}{result.RefusalReason}");
 }
+
+var ruleEvents = provider.GetRequiredService<TransactionRulesServiceEvents>();
+ruleEvents.OnCreateTransactionRule += (_, e) => Console.WriteLine($"[event] CreateTransactionRule answered {(int)e.ApiResponse.StatusCode}");
+ruleEvents.OnGetTransactionRule += (_, e) => Console.WriteLine($"[event] GetTransactionRule answered {(int)e.ApiResponse.StatusCode}");
+ruleEvents.OnUpdateTransactionRule += (_, e) => Console.WriteLine($"[event] UpdateTransactionRule answered {(int)e.ApiResponse.StatusCode}");
+ruleEvents.OnDeleteTransactionRule += (_, e) => Console.WriteLine($"[event] DeleteTransactionRule answered {(int)e.ApiResponse.StatusCode}");
+var rules = provider.GetRequiredService<ITransactionRulesService>();
+var rule = new TransactionRule
+{
+    AdditionalProperties = new Dictionary<string, JsonElement>
+    {
+        ["description"] = JsonSerializer.SerializeToElement("Block amounts above 10000"),
+        ["status"] = JsonSerializer.SerializeToElement("active"),
+    },
+};
+var created = (await rules.CreateTransactionRuleAsync(rule)).Ok()!;
+Console.WriteLine($"Created rule {created.Id}: {created.AdditionalProperties["description"]}");
+created.AdditionalProperties["status"] = JsonSerializer.SerializeToElement("inactive");
+var changed = (await rules.UpdateTransactionRuleAsync(created.Id!, created)).Ok()!;
+Console.WriteLine($"Updated rule {changed.Id}: status {changed.AdditionalProperties["status"]}");
+Console.WriteLine($"Read rule {(await rules.GetTransactionRuleAsync(created.Id!)).Ok()!.Id}");
+Console.WriteLine($"Deleted rule {(await rules.DeleteTransactionRuleAsync(created.Id!)).Ok()!.Id}");
+Console.WriteLine($"Rule after delete: {(int)(await rules.GetTransactionRuleAsync(created.Id!)).StatusCode}");

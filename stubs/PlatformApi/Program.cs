@@ -174,4 +174,164 @@ pal.MapPost("/retrieve3ds2Result", async (HttpRequest request) =>
         ? Results.Json(new JsonObject { ["pspReference"] = payment["pspReference"]!.DeepClone(), ["transStatus"] = (string?)payment["resultCode"] == "Authorised" ? "Y" : "N" })
         : Error(422, "Unknown 3-D Secure 2 pspReference"));
 
+// The other APIs keep what they are sent: a create stores the body under a new id, get, list,
+// update and delete work on what was stored, and each collection sits under its parent ids.
+var collections = new Dictionary<string, Dictionary<string, JsonObject>>();
+Dictionary<string, JsonObject> Collection(string key) => collections.TryGetValue(key, out var c) ? c : collections[key] = new();
+IResult Create(string key, string prefix, JsonObject? body)
+{
+    if (body == null)
+    {
+        return Error(422, "A JSON object body is required");
+    }
+    body["id"] = NewId(prefix);
+    Collection(key)[(string)body["id"]!] = body;
+    return Results.Json(body);
+}
+IResult Read(string key, string id) => Collection(key).TryGetValue(id, out var entity) ? Results.Json(entity) : NotFound(key, id);
+IResult Update(string key, string id, JsonObject? body)
+{
+    if (!Collection(key).TryGetValue(id, out var entity))
+    {
+        return NotFound(key, id);
+    }
+    if (body == null)
+    {
+        return Error(422, "A JSON object body is required");
+    }
+    foreach (var (name, value) in body.Where(p => p.Key != "id").ToList())
+    {
+        entity[name] = value?.DeepClone();
+    }
+    return Results.Json(entity);
+}
+IResult Delete(string key, string id, bool noContent = false) =>
+    Collection(key).Remove(id, out var entity) ? noContent ? Results.NoContent() : Results.Json(entity) : NotFound(key, id);
+IResult List(string key, Func<JsonObject, bool>? filter = null) =>
+    Results.Json(new JsonObject { ["data"] = new JsonArray(Collection(key).Values.Where(e => filter?.Invoke(e) ?? true).Select(e => e.DeepClone()).ToArray()) });
+IResult Replace(string key, JsonObject? body)
+{
+    if (body == null)
+    {
+        return Error(422, "A JSON object body is required");
+    }
+    Collection("single")[key] = body;
+    return Results.Json(body);
+}
+IResult ReadSingle(string key) => Collection("single").TryGetValue(key, out var entity) ? Results.Json(entity) : NotFound("Resource", key);
+foreach (var (merchantId, merchant) in seed["merchants"]!.AsObject())
+{
+    foreach (var kind in new[] { "billingEntities", "terminalModels", "terminalProducts" })
+    {
+        foreach (var entity in merchant![kind]!.AsArray())
+        {
+            Collection($"{kind}:{merchantId}")[(string)entity!["id"]!] = entity.AsObject();
+        }
+    }
+}
+
+var platform = app.MapGroup("/balancePlatform/v1");
+platform.MapPost("/transactionRules", async (HttpRequest request) => Create("transactionRules", "TR", await Body(request)));
+platform.MapGet("/transactionRules/{id}", (string id) => Read("transactionRules", id));
+platform.MapPatch("/transactionRules/{id}", async (string id, HttpRequest request) => Update("transactionRules", id, await Body(request)));
+platform.MapDelete("/transactionRules/{id}", (string id) => Delete("transactionRules", id));
+const string settings = "/balancePlatforms/{platformId}/webhooks/{webhookId}/settings";
+platform.MapPost(settings, async (string platformId, string webhookId, HttpRequest request) => Create($"settings:{platformId}/{webhookId}", "WS", await Body(request)));
+platform.MapGet(settings, (string platformId, string webhookId) => List($"settings:{platformId}/{webhookId}"));
+platform.MapGet(settings + "/{id}", (string platformId, string webhookId, string id) => Read($"settings:{platformId}/{webhookId}", id));
+platform.MapPatch(settings + "/{id}", async (string platformId, string webhookId, string id, HttpRequest request) => Update($"settings:{platformId}/{webhookId}", id, await Body(request)));
+platform.MapDelete(settings + "/{id}", (string platformId, string webhookId, string id) => Delete($"settings:{platformId}/{webhookId}", id, noContent: true));
+const string cardUsers = "/balanceAccounts/{accountId}/sweeps/{sweepId}/authorisedCardUsers";
+IResult StoreCardUsers(string key, JsonObject? body)
+{
+    if (body == null)
+    {
+        return Error(422, "A JSON object body is required");
+    }
+    Collection("single")[key] = body;
+    return Results.NoContent();
+}
+platform.MapPost(cardUsers, async (string accountId, string sweepId, HttpRequest request) => StoreCardUsers($"cardUsers:{accountId}/{sweepId}", await Body(request)));
+platform.MapGet(cardUsers, (string accountId, string sweepId) => ReadSingle($"cardUsers:{accountId}/{sweepId}"));
+platform.MapPatch(cardUsers, async (string accountId, string sweepId, HttpRequest request) =>
+    Collection("single").ContainsKey($"cardUsers:{accountId}/{sweepId}") ? StoreCardUsers($"cardUsers:{accountId}/{sweepId}", await Body(request)) : NotFound("Authorised card users of sweep", sweepId));
+platform.MapDelete(cardUsers, (string accountId, string sweepId) =>
+    Collection("single").Remove($"cardUsers:{accountId}/{sweepId}") ? Results.NoContent() : NotFound("Authorised card users of sweep", sweepId));
+
+var transfers = app.MapGroup("/transfers/v1");
+transfers.MapPost("/transfers", async (HttpRequest request) =>
+{
+    var body = await Body(request);
+    body?.Add("status", "initiated");
+    return Create("transfers", "TF", body);
+});
+transfers.MapGet("/transfers", (string? balanceAccountId) => List("transfers", t => balanceAccountId == null || (string?)t["balanceAccountId"] == balanceAccountId));
+transfers.MapGet("/transfers/{id}", (string id) => Read("transfers", id));
+transfers.MapPost("/transfers/{id}/returns", async (string id, HttpRequest request) =>
+{
+    if (!Collection("transfers").TryGetValue(id, out var transfer))
+    {
+        return NotFound("Transfer", id);
+    }
+    var body = await Body(request) ?? new JsonObject();
+    body["transferId"] = id;
+    transfer["status"] = "returned";
+    return Create("returns", "RT", body);
+});
+IResult SetStatus(JsonObject? body, string status)
+{
+    var ids = (body?["transferIds"] as JsonArray)?.Select(i => i?.ToString() ?? "").ToList();
+    if (ids == null || ids.Count == 0)
+    {
+        return Error(422, "transferIds are required");
+    }
+    if (ids.FirstOrDefault(i => !Collection("transfers").ContainsKey(i)) is { } unknown)
+    {
+        return NotFound("Transfer", unknown);
+    }
+    ids.ForEach(i => Collection("transfers")[i]["status"] = status);
+    return Results.NoContent();
+}
+transfers.MapPost("/transfers/approve", async (HttpRequest request) => SetStatus(await Body(request), "approved"));
+transfers.MapPost("/transfers/cancel", async (HttpRequest request) => SetStatus(await Body(request), "cancelled"));
+
+var legal = app.MapGroup("/legalEntityManagement/v1");
+foreach (var (kind, prefix) in new[] { ("documents", "DO"), ("transferInstruments", "TI") })
+{
+    legal.MapPost("/" + kind, async (HttpRequest request) => Create(kind, prefix, await Body(request)));
+    legal.MapGet($"/{kind}/{{id}}", (string id) => Read(kind, id));
+    legal.MapPatch($"/{kind}/{{id}}", async (string id, HttpRequest request) => Update(kind, id, await Body(request)));
+    legal.MapDelete($"/{kind}/{{id}}", (string id) => Delete(kind, id));
+}
+
+var management = app.MapGroup("/management/v1");
+management.MapGet("/companies/{companyId}/terminalLogos", (string companyId, string? model) => ReadSingle($"logo:{companyId}/{model}"));
+management.MapPatch("/companies/{companyId}/terminalLogos", async (string companyId, string? model, HttpRequest request) => Replace($"logo:{companyId}/{model}", await Body(request)));
+management.MapGet("/companies/{companyId}/terminalSettings", (string companyId) => ReadSingle($"terminalSettings:{companyId}"));
+management.MapPatch("/companies/{companyId}/terminalSettings", async (string companyId, HttpRequest request) => Replace($"terminalSettings:{companyId}", await Body(request)));
+management.MapGet("/merchants/{merchantId}/billingEntities", (string merchantId) => List($"billingEntities:{merchantId}"));
+management.MapGet("/merchants/{merchantId}/terminalModels", (string merchantId) => List($"terminalModels:{merchantId}"));
+management.MapGet("/merchants/{merchantId}/terminalProducts", (string merchantId, string? country) =>
+    List($"terminalProducts:{merchantId}", p => country == null || (string?)p["country"] == country));
+management.MapGet("/merchants/{merchantId}/shippingLocations", (string merchantId) => List($"shippingLocations:{merchantId}"));
+management.MapPost("/merchants/{merchantId}/shippingLocations", async (string merchantId, HttpRequest request) => Create($"shippingLocations:{merchantId}", "SL", await Body(request)));
+management.MapGet("/merchants/{merchantId}/terminalOrders", (string merchantId) => List($"terminalOrders:{merchantId}"));
+management.MapPost("/merchants/{merchantId}/terminalOrders", async (string merchantId, HttpRequest request) =>
+{
+    var body = await Body(request);
+    body?.Add("status", "Placed");
+    return Create($"terminalOrders:{merchantId}", "TO", body);
+});
+management.MapGet("/merchants/{merchantId}/terminalOrders/{id}", (string merchantId, string id) => Read($"terminalOrders:{merchantId}", id));
+management.MapPatch("/merchants/{merchantId}/terminalOrders/{id}", async (string merchantId, string id, HttpRequest request) => Update($"terminalOrders:{merchantId}", id, await Body(request)));
+management.MapPost("/merchants/{merchantId}/terminalOrders/{id}/cancel", (string merchantId, string id) =>
+{
+    if (!Collection($"terminalOrders:{merchantId}").TryGetValue(id, out var order))
+    {
+        return NotFound("Terminal order", id);
+    }
+    order["status"] = "Cancelled";
+    return Results.Json(order);
+});
+
 app.Run();

@@ -1,5 +1,6 @@
 using System;
 using Telteno.BalancePlatform.Services;
+using Telteno.Capital.Services;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Telteno.BalancePlatform.Extensions
