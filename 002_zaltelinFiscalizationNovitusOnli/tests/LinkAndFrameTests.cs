@@ -1,7 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 using Xunit;
 using zaltelin.Fiscalization.NovitusOnline.Models;
 using zaltelin.Fiscalization.NovitusOnline.Services;
@@ -23,11 +23,12 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
         }
 
         [Fact]
-        public async Task TcpLink_RunsAJob_AfterTheUnansweredSetupCommandTimesOut()
+        public void TcpLink_RunsAJob_AfterTheUnansweredSetupCommandTimesOut()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var printer = Task.Run(() =>
+            // A thread of its own, so the printer answers within the link's timeout however busy the pool is.
+            var printer = new Thread(() =>
             {
                 using var client = listener.AcceptTcpClient();
                 var stream = client.GetStream();
@@ -46,12 +47,13 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
                 }
                 stream.Write(Encoding.ASCII.GetBytes("\u001bPE0;1$d\u001b\\"));
             });
+            printer.Start();
 
-            using var service = new FiscalizationService(new NovitusTcpCommunicationsService("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, PageCoding.Windows1250, 300), PageCoding.Windows1250);
+            using var service = new FiscalizationService(new NovitusTcpCommunicationsService("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, PageCoding.Windows1250, 500), PageCoding.Windows1250);
 
             Assert.True(service.IsConnected);
             Assert.True(service.OpenDrawer().Succeded);
-            await printer;
+            printer.Join();
             listener.Stop();
         }
     }

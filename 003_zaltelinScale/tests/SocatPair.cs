@@ -42,15 +42,18 @@ namespace zaltelin.Scale.Tests
             return bytes;
         }
 
-        /// <summary>Reads a request of the given length before writing each reply in turn.</summary>
-        public Task Answer(int requestLength, params byte[][] replies) => Task.Run(() =>
+        /// <summary>
+        /// Reads a request of the given length before writing each reply in turn, on a thread of
+        /// its own so the reply comes within the driver's fixed wait however busy the pool is.
+        /// </summary>
+        public Task Answer(int requestLength, params byte[][] replies) => Task.Factory.StartNew(() =>
         {
             foreach (var reply in replies)
             {
                 Read(requestLength);
                 Far.Write(reply, 0, reply.Length);
             }
-        });
+        }, TaskCreationOptions.LongRunning);
 
         public void Dispose()
         {
