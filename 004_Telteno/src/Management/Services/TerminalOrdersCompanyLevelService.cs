@@ -28,6 +28,8 @@ namespace Telteno.Management.Services
 
     /// <summary>
     /// The Terminal Orders Company Level API; registered for dependency injection, with no operations written yet.
+    /// It holds the responses of the merchant-level terminal order operations, which
+    /// <see cref="TerminalOrdersMerchantLevelService"/> returns.
     /// </summary>
     public sealed class TerminalOrdersCompanyLevelService : ITerminalOrdersCompanyLevelService, ITeltenoApiService
     {
