@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using zaltelin.Fiscalization.Abstractions.Enums;
 
 namespace zaltelin.Fiscalization.Abstractions.Models
 {
@@ -21,17 +19,11 @@ namespace zaltelin.Fiscalization.Abstractions.Models
         public List<string> NonfiscalDataList { get; set; }
 
         /// <summary>
-        /// Price times quantity of every line, less its discount (a value, or a percent of the line).
+        /// Price times quantity of every line, less its discount, as a receipt of the same lines counts it.
         /// </summary>
         public decimal CalculateValueToPay()
         {
-            return Lines.Sum(line =>
-            {
-                var value = Math.Round(line.PriceGross * line.ProductQuantity, 2, MidpointRounding.AwayFromZero);
-                var discount = line.DiscountMarkup?.Type != DiscountType.Discount ? 0m
-                    : line.DiscountMarkup.ValueAmount ?? Math.Round(value * (line.DiscountMarkup.PercentAmount ?? 0m) / 100, 2, MidpointRounding.AwayFromZero);
-                return value - discount;
-            });
+            return new Receipt { Lines = Lines }.CalculateValueToPay();
         }
     }
 

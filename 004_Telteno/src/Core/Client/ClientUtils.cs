@@ -24,20 +24,11 @@ namespace Telteno.Core.Client
         }
 
         /// <summary>
-        /// A parameter as query text; dates in ISO 8601 (format "o"), other values invariant.
+        /// A parameter as query text: formatted values (dates with "o") in the invariant culture.
         /// </summary>
         public static string? ParameterToString(object? obj, string? format = null)
         {
-            return obj switch
-            {
-                null => null,
-                DateTime dateTime => dateTime.ToString(format, CultureInfo.InvariantCulture),
-                DateTimeOffset dateTimeOffset => dateTimeOffset.ToString(format, CultureInfo.InvariantCulture),
-                bool boolean => boolean ? "true" : "false",
-                IEnum value => value.Value,
-                IFormattable formattable => formattable.ToString(null, CultureInfo.InvariantCulture),
-                _ => obj.ToString(),
-            };
+            return obj is IFormattable formattable ? formattable.ToString(format, CultureInfo.InvariantCulture) : obj?.ToString();
         }
 
         /// <summary>

@@ -1,19 +1,12 @@
 using System;
-using System.Collections.Specialized;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text.Json;
-using System.Threading;
-using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Microsoft.Extensions.Logging.Abstractions;
 using Telteno.Capital.Models;
-using Telteno.Core.Auth;
 using Telteno.Core.Client;
-using Telteno.Core.Client.Extensions;
 using Telteno.Management.Client;
 using Telteno.Management.Models;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Specialized;
-using System.Diagnostics.CodeAnalysis;
-using System.IO;
-using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text.Json;
@@ -10,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using Telteno.Capital.Models;
 using Telteno.Core.Auth;
 using Telteno.Core.Client;
 using Telteno.Core.Client.Extensions;
