@@ -245,7 +245,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
             var model = new CardConfirmation
             {
                 Type = ConfirmationType.Payment, CashRegisterNumber = "1", CashierNumber = "7", TransactionNumber = "T1", TID = "TID", MID = "MID",
-                CardName = "VISA", CardNumber = "****1234", CardExpirationDate = new YearMonth(2027, 3), PaymentAmount = 12.5m, AuhtorizationCode = "A1",
+                CardName = "KARTA", CardNumber = "****1234", CardExpirationDate = new YearMonth(2027, 3), PaymentAmount = 12.5m, AuhtorizationCode = "A1",
             };
 
             Assert.True(service.PrintCardConfirmation(model).Succeded);
@@ -274,7 +274,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
         private static TerminalPaymentDetails Slip(TransactionResult result, AuthorizationMethod method) => new TerminalPaymentDetails
         {
             TerminalType = TerminalType.Standard, TransactionResult = result, AuthorizationMethod = method, CardReaderType = CardReaderType.ICC,
-            AuthorizationCode = "A1", CardBrandName = "VISA", ValuePLN = 1250m, TransactionCurrency = "PLN", EmvTransactionCryptogram = "CRYPT",
+            AuthorizationCode = "A1", CardBrandName = "KARTA", ValuePLN = 1250m, TransactionCurrency = "PLN", EmvTransactionCryptogram = "CRYPT",
         };
 
         [Fact]
@@ -282,7 +282,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
         {
             Assert.True(service.PrintTerminalPaymentClient(Slip(TransactionResult.Approved, AuthorizationMethod.Pin)).Succeded);
             Assert.Contains("200;0;1;0;0;1;0$wZWERYFIKOWANO KOD PIN\r\r", link.Sent);
-            Assert.Contains("200;0;0;0;0;0;0$wVISA (C)\r\r", link.Sent);
+            Assert.Contains("200;0;0;0;0;0;0$wKARTA (C)\r\r", link.Sent);
             Assert.Contains("200;0;0;0;0;0;0$wARQC: CRYPT\r\r", link.Sent);
             Assert.Contains(link.Sent, s => s.StartsWith("200;0;1;0;0;0;0$wKwota: ") && s.EndsWith("12,50 PLN\r\r"));
 

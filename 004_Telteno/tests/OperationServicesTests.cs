@@ -163,12 +163,12 @@ namespace Telteno.Tests
             handler.Body = """{"data":"aGVsbG8="}""";
             var logo = new Logo { AdditionalProperties = { ["data"] = JsonSerializer.SerializeToElement("aGVsbG8=") } };
 
-            var response = await service.UpdateTerminalLogoAsync("C1", "V400m", logo);
+            var response = await service.UpdateTerminalLogoAsync("C1", "T1", logo);
 
-            AssertRequest(HttpMethod.Patch, "https://management-test.telteno.com/management/v1/companies/C1/terminalLogos?model=V400m", """{"data":"aGVsbG8="}""");
+            AssertRequest(HttpMethod.Patch, "https://management-test.telteno.com/management/v1/companies/C1/terminalLogos?model=T1", """{"data":"aGVsbG8="}""");
             Assert.Same(response, answered);
             Assert.Equal("aGVsbG8=", response.Ok()!.AdditionalProperties["data"].GetString());
-            await AssertFailureIsReported(() => service.UpdateTerminalLogoAsync("C1", "V400m", logo));
+            await AssertFailureIsReported(() => service.UpdateTerminalLogoAsync("C1", "T1", logo));
         }
 
         [Fact]

@@ -133,7 +133,16 @@ int Execute(string[] p, string command, string[] texts)
             Print(document == "faktura" ? $"FAKTURA {texts[0]} dla {texts[^2]} ({texts[2]})" : "PARAGON FISKALNY" + (p.Length > 1 ? $" NIP/PESEL nabywcy: {texts[0]}" : ""));
             return 0;
         case "@c":
-            return document == "faktura" ? 0 : 3;
+            if (document != "faktura")
+            {
+                return 3;
+            }
+            // Texts: CR, payment form, four empty fields, the additional info (LF between its lines), buyer.
+            foreach (var line in (texts.Length > 6 ? texts[6] : "").Split('\n').Where(l => l.Length > 0))
+            {
+                Print($"  {line}");
+            }
+            return 0;
         case "$l":
             return document == "paragon" || document == "faktura" ? Line(p, texts) : 3;
         case "$d" when p[0] == "6":
@@ -164,7 +173,7 @@ int Execute(string[] p, string command, string[] texts)
             document = null;
             return 0;
         case "$e":
-            return document == "faktura" ? CloseInvoice(texts) : 3;
+            return document == "faktura" ? CloseInvoice(p, texts) : 3;
         case "$z":
             Print(p[0] == "28" ? "[stopka dodatkowa wyczyszczona]" : $"  {texts[0]}");
             return 0;
@@ -239,7 +248,8 @@ int CloseReceipt(string[] p, string[] texts)
     return 0;
 }
 
-int CloseInvoice(string[] texts)
+// Texts: CR, the footer lines (their count is parameter 3), two empty fields, then the amounts.
+int CloseInvoice(string[] p, string[] texts)
 {
     var amounts = texts[^1].TrimEnd('/').Split('/').Select(a => decimal.Parse(a, invariant)).ToArray();
     if (amounts[0] != documentTotal)
@@ -247,6 +257,10 @@ int CloseInvoice(string[] texts)
         return 6;
     }
     Commit($"DO ZAPŁATY PLN {documentTotal:0.00}");
+    foreach (var line in texts.Skip(1).Take(int.TryParse(p[2], out var count) ? count : 0))
+    {
+        Print($"  {line}");
+    }
     invoices++;
     Print($"FAKTURA nr {invoices}, wydruk nr {prints}");
     return 0;

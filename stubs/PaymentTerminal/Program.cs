@@ -133,7 +133,7 @@ string TransactionReply(string command, Transaction t)
     details[3] = "************" + (4000 + t.Number);
     details[4] = t.Time.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     details[5] = t.Time.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
-    details[6] = "VISA";
+    details[6] = "KARTA";
     details[7] = "C";
     details[8] = "TID00042";
     details[9] = t.Number.ToString("D6");
@@ -142,7 +142,7 @@ string TransactionReply(string command, Transaction t)
     details[12] = "P";
     details[13] = t.Number.ToString("X4");
     details[14] = ((long)(t.Amount * 100) * 7919 + t.Number).ToString("X16");
-    details[15] = "A0000000031010";
+    details[15] = "F0000000010001";
     details[20] = "0000000000";
     details[21] = "E800";
     details[22] = t.Title;

@@ -113,7 +113,7 @@ JsonObject Authorise(JsonObject request, bool allowRedirect)
     var card = request["card"] as JsonObject;
     var number = card?["number"]?.ToString() ?? "";
     var expired = !int.TryParse(card?["expiryMonth"]?.ToString(), out var month) || !int.TryParse(card?["expiryYear"]?.ToString(), out var year)
-        || month < 1 || month > 12 || new DateTime(year, month, 1).AddMonths(1) <= DateTime.Today;
+        || month < 1 || month > 12 || year < 1 || year > 9999 || new DateTime(year, month, 1) <= DateTime.Today.AddMonths(-1);
     var payment = new JsonObject { ["pspReference"] = NewId("PSP") };
     if (!Luhn(number))
     {
@@ -262,7 +262,7 @@ var transfers = app.MapGroup("/transfers/v1");
 transfers.MapPost("/transfers", async (HttpRequest request) =>
 {
     var body = await Body(request);
-    body?.Add("status", "initiated");
+    body?["status"] = "initiated";
     return Create("transfers", "TF", body);
 });
 transfers.MapGet("/transfers", (string? balanceAccountId) => List("transfers", t => balanceAccountId == null || (string?)t["balanceAccountId"] == balanceAccountId));
@@ -319,7 +319,7 @@ management.MapGet("/merchants/{merchantId}/terminalOrders", (string merchantId) 
 management.MapPost("/merchants/{merchantId}/terminalOrders", async (string merchantId, HttpRequest request) =>
 {
     var body = await Body(request);
-    body?.Add("status", "Placed");
+    body?["status"] = "Placed";
     return Create($"terminalOrders:{merchantId}", "TO", body);
 });
 management.MapGet("/merchants/{merchantId}/terminalOrders/{id}", (string merchantId, string id) => Read($"terminalOrders:{merchantId}", id));

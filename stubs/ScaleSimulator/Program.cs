@@ -43,7 +43,7 @@ while (true)
         switch (Encoding.ASCII.GetString(bytes))
         {
             case "W\r\n":
-                reply = Encoding.ASCII.GetBytes(" 15.000kg\r\n");
+                reply = Encoding.ASCII.GetBytes($"{shown.ToString("0.000", CultureInfo.InvariantCulture),7}kg\r\n");
                 break;
             case "B\r\n":
                 shown = 0;
