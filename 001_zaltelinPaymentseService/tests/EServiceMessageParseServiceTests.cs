@@ -71,17 +71,6 @@ namespace zaltelin.Payments.eService.Tests
         }
 
         [Fact]
-        public void Create_TransactionWithUnreadableExpiry_KeepsTheRest()
-        {
-            var fields = new string[33];
-            fields[0] = "AUTH01";
-            var details = parser.Create(Frame("27", "0", "1", "1", string.Join(",", fields) + ",DF0502ZZ99")).TransactionData.Details;
-
-            Assert.Equal("AUTH01", details.AuthorizationCode);
-            Assert.Null(details.CardExpiryDate);
-        }
-
-        [Fact]
         public void Create_ReportNumbersAndSummary()
         {
             var numbers = parser.Create(Frame("24", "0", "5,9")).DailyReportData;

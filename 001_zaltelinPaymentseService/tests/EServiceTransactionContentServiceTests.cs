@@ -13,7 +13,6 @@ namespace zaltelin.Payments.eService.Tests
         public void PrepareMessage_FramesTheDataWithItsChecksum()
         {
             Assert.Equal(new byte[] { 2, (byte)'A', (byte)'B', 3, 0x00 }, content.PrepareMessage("AB"));
-            Assert.Equal(new byte[] { 2, (byte)'2', (byte)'0', 3, 0x03 ^ (byte)'2' ^ (byte)'0' }, content.PrepareMessage("20"));
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
             var checksum = (byte)(0xFF ^ '1' ^ '$' ^ 'l' ^ 0xB9);
             Assert.Equal(new byte[] { 27, (byte)'P', (byte)'1', (byte)'$', (byte)'l', 0xB9 }, encoding.PrepareMessage(data, true)[..6]);
             Assert.Equal(checksum.ToString("X2"), Encoding.ASCII.GetString(encoding.PrepareMessage(data, true), 6, 2));
-            Assert.Equal(new byte[] { 27, (byte)'P', (byte)'1', (byte)'$', (byte)'l', 0xB1, 27, (byte)'\\' }, new EncodingService(PageCoding.Iso88592).PrepareMessage(new EncodingService(PageCoding.Iso88592).GetBytes("1$lą"), false));
+            Assert.Equal(new byte[] { 27, (byte)'P', (byte)'1', (byte)'$', (byte)'l', 0xB9, 27, (byte)'\\' }, encoding.PrepareMessage(data, false));
         }
 
         [Fact]

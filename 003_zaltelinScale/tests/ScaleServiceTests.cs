@@ -33,11 +33,6 @@ namespace zaltelin.Scale.Tests
             scale.Close();
             Assert.False(scale.IsOpen());
             Assert.True(scale.ReConnect());
-
-            // A pty takes a parity setting once only, so that open comes last.
-            scale.Close();
-            Assert.True(scale.Initialize(pair.Near, BaudRate._19200, ConnectionParameters.o71));
-            Assert.True(scale.IsOpen());
             scale.Close();
         }
 

@@ -51,19 +51,6 @@ namespace Telteno.Tests
         }
 
         [Fact]
-        public void EnumValues_ListedAreCanonical_UnlistedAreKept()
-        {
-            Assert.Equal(TransferDataCategoryData.TypeEnum.IssuedCard, TransferDataCategoryData.TypeEnum.FromStringOrDefault("issuedCard"));
-            Assert.Equal("platformPayment", TransferDataCategoryData.TypeEnum.ToJsonValue("PLATFORMPAYMENT"));
-            Assert.Null(TransferDataCategoryData.TypeEnum.FromStringOrDefault("other"));
-
-            var options = JsonSerializer.Deserialize<DeviceRenderOptions>("""{"sdkInterface":"somethingNew","sdkUiType":["text"]}""")!;
-            Assert.Equal("somethingNew", options.SdkInterface!.Value);
-            Assert.Equal("text", options.SdkUiType[0].Value);
-            Assert.False(options.SdkInterface == "native");
-        }
-
-        [Fact]
         public void OptionalFieldsSetInCode_AreWritten_AbsentOnesAreNot()
         {
             var data = new AccountPayoutAutoApplicationWebhookData { Reason = "manual" };

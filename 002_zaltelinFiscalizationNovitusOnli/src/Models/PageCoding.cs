@@ -5,7 +5,6 @@ namespace zaltelin.Fiscalization.NovitusOnline.Models
     /// </summary>
     public enum PageCoding
     {
-        Windows1250,
-        Iso88592
+        Windows1250
     }
 }

@@ -20,7 +20,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Services
 
         public EncodingService(PageCoding pageCoding)
         {
-            encoding = Encoding.GetEncoding(pageCoding == PageCoding.Iso88592 ? "iso-8859-2" : "windows-1250");
+            encoding = Encoding.GetEncoding("windows-1250");
         }
 
         public Encoding Encoding => encoding;

@@ -81,7 +81,7 @@ namespace Telteno.BalancePlatform.Models
         public StatusReasonEnum StatusReason { get { return this._StatusReasonOption; } set { this._StatusReasonOption = new(value); } }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(StatusEnumJsonConverter))]
         public class StatusEnum : IEnum
@@ -130,7 +130,7 @@ namespace Telteno.BalancePlatform.Models
 
             public static StatusEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(StatusEnum? value)
@@ -157,7 +157,7 @@ namespace Telteno.BalancePlatform.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(StatusReasonEnumJsonConverter))]
         public class StatusReasonEnum : IEnum
@@ -206,7 +206,7 @@ namespace Telteno.BalancePlatform.Models
 
             public static StatusReasonEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(StatusReasonEnum? value)
@@ -233,7 +233,7 @@ namespace Telteno.BalancePlatform.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(TypeEnumJsonConverter))]
         public class TypeEnum : IEnum
@@ -282,7 +282,7 @@ namespace Telteno.BalancePlatform.Models
 
             public static TypeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(TypeEnum? value)

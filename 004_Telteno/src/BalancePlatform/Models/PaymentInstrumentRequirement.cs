@@ -54,7 +54,7 @@ namespace Telteno.BalancePlatform.Models
         public TypeEnum Type { get; set; }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(PaymentInstrumentTypeEnumJsonConverter))]
         public class PaymentInstrumentTypeEnum : IEnum
@@ -103,7 +103,7 @@ namespace Telteno.BalancePlatform.Models
 
             public static PaymentInstrumentTypeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(PaymentInstrumentTypeEnum? value)
@@ -130,7 +130,7 @@ namespace Telteno.BalancePlatform.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(TypeEnumJsonConverter))]
         public class TypeEnum : IEnum
@@ -179,7 +179,7 @@ namespace Telteno.BalancePlatform.Models
 
             public static TypeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(TypeEnum? value)

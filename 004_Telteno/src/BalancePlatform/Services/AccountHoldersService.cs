@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Account Holders API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Holders API, registered by AddAccountHoldersService.
     /// </summary>
     public interface IAccountHoldersService
     {
     }
 
     /// <summary>
-    /// The Account Holders API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Holders API, registered by AddAccountHoldersService.
     /// </summary>
     public sealed class AccountHoldersService : IAccountHoldersService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AccountHoldersService"/>; it has no operations yet.
+    /// Events of <see cref="AccountHoldersService"/>.
     /// </summary>
     public class AccountHoldersServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Balance Accounts API; registered for dependency injection, with no operations written yet.
+    /// The client of the Balance Accounts API, registered by AddBalanceAccountsService.
     /// </summary>
     public interface IBalanceAccountsService
     {
     }
 
     /// <summary>
-    /// The Balance Accounts API; registered for dependency injection, with no operations written yet.
+    /// The client of the Balance Accounts API, registered by AddBalanceAccountsService.
     /// </summary>
     public sealed class BalanceAccountsService : IBalanceAccountsService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="BalanceAccountsService"/>; it has no operations yet.
+    /// Events of <see cref="BalanceAccountsService"/>.
     /// </summary>
     public class BalanceAccountsServiceEvents
     {

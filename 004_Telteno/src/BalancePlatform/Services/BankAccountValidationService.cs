@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Bank Account Validation API; registered for dependency injection, with no operations written yet.
+    /// The client of the Bank Account Validation API, registered by AddBankAccountValidationService.
     /// </summary>
     public interface IBankAccountValidationService
     {
     }
 
     /// <summary>
-    /// The Bank Account Validation API; registered for dependency injection, with no operations written yet.
+    /// The client of the Bank Account Validation API, registered by AddBankAccountValidationService.
     /// </summary>
     public sealed class BankAccountValidationService : IBankAccountValidationService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="BankAccountValidationService"/>; it has no operations yet.
+    /// Events of <see cref="BankAccountValidationService"/>.
     /// </summary>
     public class BankAccountValidationServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Card Orders API; registered for dependency injection, with no operations written yet.
+    /// The client of the Card Orders API, registered by AddCardOrdersService.
     /// </summary>
     public interface ICardOrdersService
     {
     }
 
     /// <summary>
-    /// The Card Orders API; registered for dependency injection, with no operations written yet.
+    /// The client of the Card Orders API, registered by AddCardOrdersService.
     /// </summary>
     public sealed class CardOrdersService : ICardOrdersService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="CardOrdersService"/>; it has no operations yet.
+    /// Events of <see cref="CardOrdersService"/>.
     /// </summary>
     public class CardOrdersServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Custom Payout Schedules Sweeps API; registered for dependency injection, with no operations written yet.
+    /// The client of the Custom Payout Schedules Sweeps API, registered by AddCustomPayoutSchedulesSweepsService.
     /// </summary>
     public interface ICustomPayoutSchedulesSweepsService
     {
     }
 
     /// <summary>
-    /// The Custom Payout Schedules Sweeps API; registered for dependency injection, with no operations written yet.
+    /// The client of the Custom Payout Schedules Sweeps API, registered by AddCustomPayoutSchedulesSweepsService.
     /// </summary>
     public sealed class CustomPayoutSchedulesSweepsService : ICustomPayoutSchedulesSweepsService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="CustomPayoutSchedulesSweepsService"/>; it has no operations yet.
+    /// Events of <see cref="CustomPayoutSchedulesSweepsService"/>.
     /// </summary>
     public class CustomPayoutSchedulesSweepsServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Direct Debit Mandates API; registered for dependency injection, with no operations written yet.
+    /// The client of the Direct Debit Mandates API, registered by AddDirectDebitMandatesService.
     /// </summary>
     public interface IDirectDebitMandatesService
     {
     }
 
     /// <summary>
-    /// The Direct Debit Mandates API; registered for dependency injection, with no operations written yet.
+    /// The client of the Direct Debit Mandates API, registered by AddDirectDebitMandatesService.
     /// </summary>
     public sealed class DirectDebitMandatesService : IDirectDebitMandatesService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="DirectDebitMandatesService"/>; it has no operations yet.
+    /// Events of <see cref="DirectDebitMandatesService"/>.
     /// </summary>
     public class DirectDebitMandatesServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Manage Card PIN API; registered for dependency injection, with no operations written yet.
+    /// The client of the Manage Card PIN API, registered by AddManageCardPINService.
     /// </summary>
     public interface IManageCardPINService
     {
     }
 
     /// <summary>
-    /// The Manage Card PIN API; registered for dependency injection, with no operations written yet.
+    /// The client of the Manage Card PIN API, registered by AddManageCardPINService.
     /// </summary>
     public sealed class ManageCardPINService : IManageCardPINService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="ManageCardPINService"/>; it has no operations yet.
+    /// Events of <see cref="ManageCardPINService"/>.
     /// </summary>
     public class ManageCardPINServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Manage SCA Devices API; registered for dependency injection, with no operations written yet.
+    /// The client of the Manage SCA Devices API, registered by AddManageSCADevicesService.
     /// </summary>
     public interface IManageSCADevicesService
     {
     }
 
     /// <summary>
-    /// The Manage SCA Devices API; registered for dependency injection, with no operations written yet.
+    /// The client of the Manage SCA Devices API, registered by AddManageSCADevicesService.
     /// </summary>
     public sealed class ManageSCADevicesService : IManageSCADevicesService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="ManageSCADevicesService"/>; it has no operations yet.
+    /// Events of <see cref="ManageSCADevicesService"/>.
     /// </summary>
     public class ManageSCADevicesServiceEvents
     {

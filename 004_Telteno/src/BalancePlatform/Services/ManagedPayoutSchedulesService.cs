@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Managed Payout Schedules API; registered for dependency injection, with no operations written yet.
+    /// The client of the Managed Payout Schedules API, registered by AddManagedPayoutSchedulesService.
     /// </summary>
     public interface IManagedPayoutSchedulesService
     {
     }
 
     /// <summary>
-    /// The Managed Payout Schedules API; registered for dependency injection, with no operations written yet.
+    /// The client of the Managed Payout Schedules API, registered by AddManagedPayoutSchedulesService.
     /// </summary>
     public sealed class ManagedPayoutSchedulesService : IManagedPayoutSchedulesService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="ManagedPayoutSchedulesService"/>; it has no operations yet.
+    /// Events of <see cref="ManagedPayoutSchedulesService"/>.
     /// </summary>
     public class ManagedPayoutSchedulesServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Network Tokens API; registered for dependency injection, with no operations written yet.
+    /// The client of the Network Tokens API, registered by AddNetworkTokensService.
     /// </summary>
     public interface INetworkTokensService
     {
     }
 
     /// <summary>
-    /// The Network Tokens API; registered for dependency injection, with no operations written yet.
+    /// The client of the Network Tokens API, registered by AddNetworkTokensService.
     /// </summary>
     public sealed class NetworkTokensService : INetworkTokensService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="NetworkTokensService"/>; it has no operations yet.
+    /// Events of <see cref="NetworkTokensService"/>.
     /// </summary>
     public class NetworkTokensServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Payment Instrument Groups API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Instrument Groups API, registered by AddPaymentInstrumentGroupsService.
     /// </summary>
     public interface IPaymentInstrumentGroupsService
     {
     }
 
     /// <summary>
-    /// The Payment Instrument Groups API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Instrument Groups API, registered by AddPaymentInstrumentGroupsService.
     /// </summary>
     public sealed class PaymentInstrumentGroupsService : IPaymentInstrumentGroupsService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="PaymentInstrumentGroupsService"/>; it has no operations yet.
+    /// Events of <see cref="PaymentInstrumentGroupsService"/>.
     /// </summary>
     public class PaymentInstrumentGroupsServiceEvents
     {

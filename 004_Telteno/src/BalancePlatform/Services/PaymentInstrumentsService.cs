@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Payment Instruments API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Instruments API, registered by AddPaymentInstrumentsService.
     /// </summary>
     public interface IPaymentInstrumentsService
     {
     }
 
     /// <summary>
-    /// The Payment Instruments API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Instruments API, registered by AddPaymentInstrumentsService.
     /// </summary>
     public sealed class PaymentInstrumentsService : IPaymentInstrumentsService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="PaymentInstrumentsService"/>; it has no operations yet.
+    /// Events of <see cref="PaymentInstrumentsService"/>.
     /// </summary>
     public class PaymentInstrumentsServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Platform API; registered for dependency injection, with no operations written yet.
+    /// The client of the Platform API, registered by AddPlatformService.
     /// </summary>
     public interface IPlatformService
     {
     }
 
     /// <summary>
-    /// The Platform API; registered for dependency injection, with no operations written yet.
+    /// The client of the Platform API, registered by AddPlatformService.
     /// </summary>
     public sealed class PlatformService : IPlatformService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="PlatformService"/>; it has no operations yet.
+    /// Events of <see cref="PlatformService"/>.
     /// </summary>
     public class PlatformServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The SCA Association Management API; registered for dependency injection, with no operations written yet.
+    /// The client of the SCA Association Management API, registered by AddSCAAssociationManagementService.
     /// </summary>
     public interface ISCAAssociationManagementService
     {
     }
 
     /// <summary>
-    /// The SCA Association Management API; registered for dependency injection, with no operations written yet.
+    /// The client of the SCA Association Management API, registered by AddSCAAssociationManagementService.
     /// </summary>
     public sealed class SCAAssociationManagementService : ISCAAssociationManagementService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="SCAAssociationManagementService"/>; it has no operations yet.
+    /// Events of <see cref="SCAAssociationManagementService"/>.
     /// </summary>
     public class SCAAssociationManagementServiceEvents
     {

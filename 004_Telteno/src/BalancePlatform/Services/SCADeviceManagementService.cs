@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The SCA Device Management API; registered for dependency injection, with no operations written yet.
+    /// The client of the SCA Device Management API, registered by AddSCADeviceManagementService.
     /// </summary>
     public interface ISCADeviceManagementService
     {
     }
 
     /// <summary>
-    /// The SCA Device Management API; registered for dependency injection, with no operations written yet.
+    /// The client of the SCA Device Management API, registered by AddSCADeviceManagementService.
     /// </summary>
     public sealed class SCADeviceManagementService : ISCADeviceManagementService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="SCADeviceManagementService"/>; it has no operations yet.
+    /// Events of <see cref="SCADeviceManagementService"/>.
     /// </summary>
     public class SCADeviceManagementServiceEvents
     {

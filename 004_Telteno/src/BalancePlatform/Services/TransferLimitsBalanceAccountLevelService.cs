@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Transfer Limits Balance Account Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Limits Balance Account Level API, registered by AddTransferLimitsBalanceAccountLevelService.
     /// </summary>
     public interface ITransferLimitsBalanceAccountLevelService
     {
     }
 
     /// <summary>
-    /// The Transfer Limits Balance Account Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Limits Balance Account Level API, registered by AddTransferLimitsBalanceAccountLevelService.
     /// </summary>
     public sealed class TransferLimitsBalanceAccountLevelService : ITransferLimitsBalanceAccountLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TransferLimitsBalanceAccountLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TransferLimitsBalanceAccountLevelService"/>.
     /// </summary>
     public class TransferLimitsBalanceAccountLevelServiceEvents
     {

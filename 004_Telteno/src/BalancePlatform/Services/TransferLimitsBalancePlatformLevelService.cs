@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Transfer Limits Balance Platform Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Limits Balance Platform Level API, registered by AddTransferLimitsBalancePlatformLevelService.
     /// </summary>
     public interface ITransferLimitsBalancePlatformLevelService
     {
     }
 
     /// <summary>
-    /// The Transfer Limits Balance Platform Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Limits Balance Platform Level API, registered by AddTransferLimitsBalancePlatformLevelService.
     /// </summary>
     public sealed class TransferLimitsBalancePlatformLevelService : ITransferLimitsBalancePlatformLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TransferLimitsBalancePlatformLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TransferLimitsBalancePlatformLevelService"/>.
     /// </summary>
     public class TransferLimitsBalancePlatformLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.BalancePlatform.Services
 {
     /// <summary>
-    /// The Transfer Routes API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Routes API, registered by AddTransferRoutesService.
     /// </summary>
     public interface ITransferRoutesService
     {
     }
 
     /// <summary>
-    /// The Transfer Routes API; registered for dependency injection, with no operations written yet.
+    /// The client of the Transfer Routes API, registered by AddTransferRoutesService.
     /// </summary>
     public sealed class TransferRoutesService : ITransferRoutesService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.BalancePlatform.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TransferRoutesService"/>; it has no operations yet.
+    /// Events of <see cref="TransferRoutesService"/>.
     /// </summary>
     public class TransferRoutesServiceEvents
     {

@@ -8,8 +8,14 @@ namespace Telteno.Capital.Services
     /// </summary>
     public class GrantAccountsServiceEvents
     {
+        /// <summary>
+        /// Get Grant Account information
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnGetGrantAccountInformation;
 
+        /// <summary>
+        /// Get Grant Account information
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorGetGrantAccountInformation;
 
         internal void ExecuteOnGetGrantAccountInformation(GrantAccountsService.GetGrantAccountInformationApiResponse apiResponse)

@@ -43,7 +43,7 @@ namespace Telteno.Checkout.Models
         public string UrlSuffix { get { return this._UrlSuffixOption; } set { this._UrlSuffixOption = new(value); } }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(HttpMethodEnumJsonConverter))]
         public class HttpMethodEnum : IEnum
@@ -92,7 +92,7 @@ namespace Telteno.Checkout.Models
 
             public static HttpMethodEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(HttpMethodEnum? value)

@@ -447,7 +447,7 @@ namespace Telteno.Checkout.Models
         public string? Url { get { return this._UrlOption; } set { this._UrlOption = new(value); } }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(ChannelEnumJsonConverter))]
         public class ChannelEnum : IEnum
@@ -496,7 +496,7 @@ namespace Telteno.Checkout.Models
 
             public static ChannelEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(ChannelEnum? value)
@@ -523,7 +523,7 @@ namespace Telteno.Checkout.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(ModeEnumJsonConverter))]
         public class ModeEnum : IEnum
@@ -572,7 +572,7 @@ namespace Telteno.Checkout.Models
 
             public static ModeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(ModeEnum? value)
@@ -599,7 +599,7 @@ namespace Telteno.Checkout.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(RecurringProcessingModelEnumJsonConverter))]
         public class RecurringProcessingModelEnum : IEnum
@@ -648,7 +648,7 @@ namespace Telteno.Checkout.Models
 
             public static RecurringProcessingModelEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(RecurringProcessingModelEnum? value)
@@ -675,7 +675,7 @@ namespace Telteno.Checkout.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(ShopperInteractionEnumJsonConverter))]
         public class ShopperInteractionEnum : IEnum
@@ -724,7 +724,7 @@ namespace Telteno.Checkout.Models
 
             public static ShopperInteractionEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(ShopperInteractionEnum? value)
@@ -751,7 +751,7 @@ namespace Telteno.Checkout.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(StoreFiltrationModeEnumJsonConverter))]
         public class StoreFiltrationModeEnum : IEnum
@@ -800,7 +800,7 @@ namespace Telteno.Checkout.Models
 
             public static StoreFiltrationModeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(StoreFiltrationModeEnum? value)
@@ -827,7 +827,7 @@ namespace Telteno.Checkout.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(StorePaymentMethodModeEnumJsonConverter))]
         public class StorePaymentMethodModeEnum : IEnum
@@ -876,7 +876,7 @@ namespace Telteno.Checkout.Models
 
             public static StorePaymentMethodModeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(StorePaymentMethodModeEnum? value)

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The API Credentials Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Credentials Company Level API, registered by AddAPICredentialsCompanyLevelService.
     /// </summary>
     public interface IAPICredentialsCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The API Credentials Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Credentials Company Level API, registered by AddAPICredentialsCompanyLevelService.
     /// </summary>
     public sealed class APICredentialsCompanyLevelService : IAPICredentialsCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="APICredentialsCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="APICredentialsCompanyLevelService"/>.
     /// </summary>
     public class APICredentialsCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The API Credentials Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Credentials Merchant Level API, registered by AddAPICredentialsMerchantLevelService.
     /// </summary>
     public interface IAPICredentialsMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The API Credentials Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Credentials Merchant Level API, registered by AddAPICredentialsMerchantLevelService.
     /// </summary>
     public sealed class APICredentialsMerchantLevelService : IAPICredentialsMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="APICredentialsMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="APICredentialsMerchantLevelService"/>.
     /// </summary>
     public class APICredentialsMerchantLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The API Key Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Key Company Level API, registered by AddAPIKeyCompanyLevelService.
     /// </summary>
     public interface IAPIKeyCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The API Key Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Key Company Level API, registered by AddAPIKeyCompanyLevelService.
     /// </summary>
     public sealed class APIKeyCompanyLevelService : IAPIKeyCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="APIKeyCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="APIKeyCompanyLevelService"/>.
     /// </summary>
     public class APIKeyCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The API Key Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Key Merchant Level API, registered by AddAPIKeyMerchantLevelService.
     /// </summary>
     public interface IAPIKeyMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The API Key Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the API Key Merchant Level API, registered by AddAPIKeyMerchantLevelService.
     /// </summary>
     public sealed class APIKeyMerchantLevelService : IAPIKeyMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="APIKeyMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="APIKeyMerchantLevelService"/>.
     /// </summary>
     public class APIKeyMerchantLevelServiceEvents
     {

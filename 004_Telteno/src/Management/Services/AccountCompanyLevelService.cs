@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Account Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Company Level API, registered by AddAccountCompanyLevelService.
     /// </summary>
     public interface IAccountCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Account Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Company Level API, registered by AddAccountCompanyLevelService.
     /// </summary>
     public sealed class AccountCompanyLevelService : IAccountCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AccountCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AccountCompanyLevelService"/>.
     /// </summary>
     public class AccountCompanyLevelServiceEvents
     {

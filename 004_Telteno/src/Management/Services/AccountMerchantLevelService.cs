@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Account Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Merchant Level API, registered by AddAccountMerchantLevelService.
     /// </summary>
     public interface IAccountMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Account Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Merchant Level API, registered by AddAccountMerchantLevelService.
     /// </summary>
     public sealed class AccountMerchantLevelService : IAccountMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AccountMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AccountMerchantLevelService"/>.
     /// </summary>
     public class AccountMerchantLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Account Store Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Store Level API, registered by AddAccountStoreLevelService.
     /// </summary>
     public interface IAccountStoreLevelService
     {
     }
 
     /// <summary>
-    /// The Account Store Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Account Store Level API, registered by AddAccountStoreLevelService.
     /// </summary>
     public sealed class AccountStoreLevelService : IAccountStoreLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AccountStoreLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AccountStoreLevelService"/>.
     /// </summary>
     public class AccountStoreLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Allowed Origins Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Allowed Origins Company Level API, registered by AddAllowedOriginsCompanyLevelService.
     /// </summary>
     public interface IAllowedOriginsCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Allowed Origins Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Allowed Origins Company Level API, registered by AddAllowedOriginsCompanyLevelService.
     /// </summary>
     public sealed class AllowedOriginsCompanyLevelService : IAllowedOriginsCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AllowedOriginsCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AllowedOriginsCompanyLevelService"/>.
     /// </summary>
     public class AllowedOriginsCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Allowed Origins Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Allowed Origins Merchant Level API, registered by AddAllowedOriginsMerchantLevelService.
     /// </summary>
     public interface IAllowedOriginsMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Allowed Origins Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Allowed Origins Merchant Level API, registered by AddAllowedOriginsMerchantLevelService.
     /// </summary>
     public sealed class AllowedOriginsMerchantLevelService : IAllowedOriginsMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AllowedOriginsMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AllowedOriginsMerchantLevelService"/>.
     /// </summary>
     public class AllowedOriginsMerchantLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Android Files Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Android Files Company Level API, registered by AddAndroidFilesCompanyLevelService.
     /// </summary>
     public interface IAndroidFilesCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Android Files Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Android Files Company Level API, registered by AddAndroidFilesCompanyLevelService.
     /// </summary>
     public sealed class AndroidFilesCompanyLevelService : IAndroidFilesCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="AndroidFilesCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="AndroidFilesCompanyLevelService"/>.
     /// </summary>
     public class AndroidFilesCompanyLevelServiceEvents
     {

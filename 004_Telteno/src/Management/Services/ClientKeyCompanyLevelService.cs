@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Client Key Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Client Key Company Level API, registered by AddClientKeyCompanyLevelService.
     /// </summary>
     public interface IClientKeyCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Client Key Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Client Key Company Level API, registered by AddClientKeyCompanyLevelService.
     /// </summary>
     public sealed class ClientKeyCompanyLevelService : IClientKeyCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="ClientKeyCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="ClientKeyCompanyLevelService"/>.
     /// </summary>
     public class ClientKeyCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Client Key Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Client Key Merchant Level API, registered by AddClientKeyMerchantLevelService.
     /// </summary>
     public interface IClientKeyMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Client Key Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Client Key Merchant Level API, registered by AddClientKeyMerchantLevelService.
     /// </summary>
     public sealed class ClientKeyMerchantLevelService : IClientKeyMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="ClientKeyMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="ClientKeyMerchantLevelService"/>.
     /// </summary>
     public class ClientKeyMerchantLevelServiceEvents
     {

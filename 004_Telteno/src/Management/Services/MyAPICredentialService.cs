@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The My API Credential API; registered for dependency injection, with no operations written yet.
+    /// The client of the My API Credential API, registered by AddMyAPICredentialService.
     /// </summary>
     public interface IMyAPICredentialService
     {
     }
 
     /// <summary>
-    /// The My API Credential API; registered for dependency injection, with no operations written yet.
+    /// The client of the My API Credential API, registered by AddMyAPICredentialService.
     /// </summary>
     public sealed class MyAPICredentialService : IMyAPICredentialService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="MyAPICredentialService"/>; it has no operations yet.
+    /// Events of <see cref="MyAPICredentialService"/>.
     /// </summary>
     public class MyAPICredentialServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Payment Methods Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Methods Merchant Level API, registered by AddPaymentMethodsMerchantLevelService.
     /// </summary>
     public interface IPaymentMethodsMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Payment Methods Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payment Methods Merchant Level API, registered by AddPaymentMethodsMerchantLevelService.
     /// </summary>
     public sealed class PaymentMethodsMerchantLevelService : IPaymentMethodsMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="PaymentMethodsMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="PaymentMethodsMerchantLevelService"/>.
     /// </summary>
     public class PaymentMethodsMerchantLevelServiceEvents
     {

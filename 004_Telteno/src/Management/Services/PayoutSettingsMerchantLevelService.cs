@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Payout Settings Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payout Settings Merchant Level API, registered by AddPayoutSettingsMerchantLevelService.
     /// </summary>
     public interface IPayoutSettingsMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Payout Settings Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Payout Settings Merchant Level API, registered by AddPayoutSettingsMerchantLevelService.
     /// </summary>
     public sealed class PayoutSettingsMerchantLevelService : IPayoutSettingsMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="PayoutSettingsMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="PayoutSettingsMerchantLevelService"/>.
     /// </summary>
     public class PayoutSettingsMerchantLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Split Configuration Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Split Configuration Merchant Level API, registered by AddSplitConfigurationMerchantLevelService.
     /// </summary>
     public interface ISplitConfigurationMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Split Configuration Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Split Configuration Merchant Level API, registered by AddSplitConfigurationMerchantLevelService.
     /// </summary>
     public sealed class SplitConfigurationMerchantLevelService : ISplitConfigurationMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="SplitConfigurationMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="SplitConfigurationMerchantLevelService"/>.
     /// </summary>
     public class SplitConfigurationMerchantLevelServiceEvents
     {

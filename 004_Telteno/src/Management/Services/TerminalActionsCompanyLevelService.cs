@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Actions Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Actions Company Level API, registered by AddTerminalActionsCompanyLevelService.
     /// </summary>
     public interface ITerminalActionsCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Actions Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Actions Company Level API, registered by AddTerminalActionsCompanyLevelService.
     /// </summary>
     public sealed class TerminalActionsCompanyLevelService : ITerminalActionsCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalActionsCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalActionsCompanyLevelService"/>.
     /// </summary>
     public class TerminalActionsCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Actions Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Actions Terminal Level API, registered by AddTerminalActionsTerminalLevelService.
     /// </summary>
     public interface ITerminalActionsTerminalLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Actions Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Actions Terminal Level API, registered by AddTerminalActionsTerminalLevelService.
     /// </summary>
     public sealed class TerminalActionsTerminalLevelService : ITerminalActionsTerminalLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalActionsTerminalLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalActionsTerminalLevelService"/>.
     /// </summary>
     public class TerminalActionsTerminalLevelServiceEvents
     {

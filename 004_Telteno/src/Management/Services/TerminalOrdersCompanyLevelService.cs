@@ -13,14 +13,14 @@ using Telteno.Management.Models;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Orders Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Orders Company Level API, registered by AddTerminalOrdersCompanyLevelService.
     /// </summary>
     public interface ITerminalOrdersCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Orders Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Orders Company Level API, registered by AddTerminalOrdersCompanyLevelService.
     /// It holds the responses of the merchant-level terminal order operations, which
     /// <see cref="TerminalOrdersMerchantLevelService"/> returns.
     /// </summary>
@@ -1048,7 +1048,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalOrdersCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalOrdersCompanyLevelService"/>.
     /// </summary>
     public class TerminalOrdersCompanyLevelServiceEvents
     {

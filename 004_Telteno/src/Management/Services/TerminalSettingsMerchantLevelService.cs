@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Settings Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Merchant Level API, registered by AddTerminalSettingsMerchantLevelService.
     /// </summary>
     public interface ITerminalSettingsMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Settings Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Merchant Level API, registered by AddTerminalSettingsMerchantLevelService.
     /// </summary>
     public sealed class TerminalSettingsMerchantLevelService : ITerminalSettingsMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalSettingsMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalSettingsMerchantLevelService"/>.
     /// </summary>
     public class TerminalSettingsMerchantLevelServiceEvents
     {

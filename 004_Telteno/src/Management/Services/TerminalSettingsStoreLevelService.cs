@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Settings Store Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Store Level API, registered by AddTerminalSettingsStoreLevelService.
     /// </summary>
     public interface ITerminalSettingsStoreLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Settings Store Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Store Level API, registered by AddTerminalSettingsStoreLevelService.
     /// </summary>
     public sealed class TerminalSettingsStoreLevelService : ITerminalSettingsStoreLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalSettingsStoreLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalSettingsStoreLevelService"/>.
     /// </summary>
     public class TerminalSettingsStoreLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminal Settings Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Terminal Level API, registered by AddTerminalSettingsTerminalLevelService.
     /// </summary>
     public interface ITerminalSettingsTerminalLevelService
     {
     }
 
     /// <summary>
-    /// The Terminal Settings Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminal Settings Terminal Level API, registered by AddTerminalSettingsTerminalLevelService.
     /// </summary>
     public sealed class TerminalSettingsTerminalLevelService : ITerminalSettingsTerminalLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalSettingsTerminalLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalSettingsTerminalLevelService"/>.
     /// </summary>
     public class TerminalSettingsTerminalLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Terminals Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminals Terminal Level API, registered by AddTerminalsTerminalLevelService.
     /// </summary>
     public interface ITerminalsTerminalLevelService
     {
     }
 
     /// <summary>
-    /// The Terminals Terminal Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Terminals Terminal Level API, registered by AddTerminalsTerminalLevelService.
     /// </summary>
     public sealed class TerminalsTerminalLevelService : ITerminalsTerminalLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="TerminalsTerminalLevelService"/>; it has no operations yet.
+    /// Events of <see cref="TerminalsTerminalLevelService"/>.
     /// </summary>
     public class TerminalsTerminalLevelServiceEvents
     {

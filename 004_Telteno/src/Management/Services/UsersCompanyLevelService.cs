@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Users Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Users Company Level API, registered by AddUsersCompanyLevelService.
     /// </summary>
     public interface IUsersCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Users Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Users Company Level API, registered by AddUsersCompanyLevelService.
     /// </summary>
     public sealed class UsersCompanyLevelService : IUsersCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="UsersCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="UsersCompanyLevelService"/>.
     /// </summary>
     public class UsersCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Users Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Users Merchant Level API, registered by AddUsersMerchantLevelService.
     /// </summary>
     public interface IUsersMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Users Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Users Merchant Level API, registered by AddUsersMerchantLevelService.
     /// </summary>
     public sealed class UsersMerchantLevelService : IUsersMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="UsersMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="UsersMerchantLevelService"/>.
     /// </summary>
     public class UsersMerchantLevelServiceEvents
     {

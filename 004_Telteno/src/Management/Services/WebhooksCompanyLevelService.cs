@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Webhooks Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Webhooks Company Level API, registered by AddWebhooksCompanyLevelService.
     /// </summary>
     public interface IWebhooksCompanyLevelService
     {
     }
 
     /// <summary>
-    /// The Webhooks Company Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Webhooks Company Level API, registered by AddWebhooksCompanyLevelService.
     /// </summary>
     public sealed class WebhooksCompanyLevelService : IWebhooksCompanyLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="WebhooksCompanyLevelService"/>; it has no operations yet.
+    /// Events of <see cref="WebhooksCompanyLevelService"/>.
     /// </summary>
     public class WebhooksCompanyLevelServiceEvents
     {

@@ -4,14 +4,14 @@ using Telteno.Core.Client;
 namespace Telteno.Management.Services
 {
     /// <summary>
-    /// The Webhooks Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Webhooks Merchant Level API, registered by AddWebhooksMerchantLevelService.
     /// </summary>
     public interface IWebhooksMerchantLevelService
     {
     }
 
     /// <summary>
-    /// The Webhooks Merchant Level API; registered for dependency injection, with no operations written yet.
+    /// The client of the Webhooks Merchant Level API, registered by AddWebhooksMerchantLevelService.
     /// </summary>
     public sealed class WebhooksMerchantLevelService : IWebhooksMerchantLevelService, ITeltenoApiService
     {
@@ -27,7 +27,7 @@ namespace Telteno.Management.Services
     }
 
     /// <summary>
-    /// Events of <see cref="WebhooksMerchantLevelService"/>; it has no operations yet.
+    /// Events of <see cref="WebhooksMerchantLevelService"/>.
     /// </summary>
     public class WebhooksMerchantLevelServiceEvents
     {

@@ -30,7 +30,7 @@ namespace Telteno.Payment.Models
         public List<SdkUiTypeEnum> SdkUiType { get { return this._SdkUiTypeOption; } set { this._SdkUiTypeOption = new(value); } }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(SdkInterfaceEnumJsonConverter))]
         public class SdkInterfaceEnum : IEnum
@@ -79,7 +79,7 @@ namespace Telteno.Payment.Models
 
             public static SdkInterfaceEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(SdkInterfaceEnum? value)
@@ -106,7 +106,7 @@ namespace Telteno.Payment.Models
         }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(SdkUiTypeEnumJsonConverter))]
         public class SdkUiTypeEnum : IEnum
@@ -155,7 +155,7 @@ namespace Telteno.Payment.Models
 
             public static SdkUiTypeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(SdkUiTypeEnum? value)

@@ -8,8 +8,14 @@ namespace Telteno.Payment.Services
     /// </summary>
     public class PaymentsServiceEvents
     {
+        /// <summary>
+        /// Create an authorisation
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnAuthorise;
 
+        /// <summary>
+        /// Create an authorisation
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorAuthorise;
 
         internal void ExecuteOnAuthorise(PaymentsService.AuthoriseApiResponse apiResponse)
@@ -22,8 +28,14 @@ namespace Telteno.Payment.Services
             OnErrorAuthorise?.Invoke(this, new ExceptionEventArgs(exception));
         }
 
+        /// <summary>
+        /// Complete a 3D Secure authorisation
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnAuthorise3d;
 
+        /// <summary>
+        /// Complete a 3D Secure authorisation
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorAuthorise3d;
 
         internal void ExecuteOnAuthorise3d(PaymentsService.Authorise3dApiResponse apiResponse)
@@ -36,8 +48,14 @@ namespace Telteno.Payment.Services
             OnErrorAuthorise3d?.Invoke(this, new ExceptionEventArgs(exception));
         }
 
+        /// <summary>
+        /// Complete a 3D Secure 2 authorisation
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnAuthorise3ds2;
 
+        /// <summary>
+        /// Complete a 3D Secure 2 authorisation
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorAuthorise3ds2;
 
         internal void ExecuteOnAuthorise3ds2(PaymentsService.Authorise3ds2ApiResponse apiResponse)
@@ -50,8 +68,14 @@ namespace Telteno.Payment.Services
             OnErrorAuthorise3ds2?.Invoke(this, new ExceptionEventArgs(exception));
         }
 
+        /// <summary>
+        /// Get the 3D Secure authentication result
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnGetAuthenticationResult;
 
+        /// <summary>
+        /// Get the 3D Secure authentication result
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorGetAuthenticationResult;
 
         internal void ExecuteOnGetAuthenticationResult(PaymentsService.GetAuthenticationResultApiResponse apiResponse)
@@ -64,8 +88,14 @@ namespace Telteno.Payment.Services
             OnErrorGetAuthenticationResult?.Invoke(this, new ExceptionEventArgs(exception));
         }
 
+        /// <summary>
+        /// Get the 3D Secure 2 authentication result
+        /// </summary>
         public event EventHandler<ApiResponseEventArgs>? OnRetrieve3ds2Result;
 
+        /// <summary>
+        /// Get the 3D Secure 2 authentication result
+        /// </summary>
         public event EventHandler<ExceptionEventArgs>? OnErrorRetrieve3ds2Result;
 
         internal void ExecuteOnRetrieve3ds2Result(PaymentsService.Retrieve3ds2ResultApiResponse apiResponse)

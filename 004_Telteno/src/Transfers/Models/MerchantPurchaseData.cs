@@ -33,7 +33,7 @@ namespace Telteno.Transfers.Models
         public TypeEnum Type { get; set; }
 
         /// <summary>
-        /// Extensible string enum: values not listed here are kept rather than rejected.
+        /// Extensible string enum: no values are known, so every string is kept as read.
         /// </summary>
         [JsonConverter(typeof(TypeEnumJsonConverter))]
         public class TypeEnum : IEnum
@@ -82,7 +82,7 @@ namespace Telteno.Transfers.Models
 
             public static TypeEnum? FromStringOrDefault(string value)
             {
-            return null;
+                return null;
             }
 
             public static string? ToJsonValue(TypeEnum? value)
