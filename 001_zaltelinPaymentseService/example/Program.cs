@@ -54,5 +54,5 @@ link.Close();
 
 class ConsoleLogger : zaltelin.Payments.Abstractions.Interfaces.ILogger
 {
-    public void LogDebug(string message) => Console.WriteLine(message.TrimEnd('\0'));
+    public void LogDebug(string message) => Console.WriteLine(message);
 }

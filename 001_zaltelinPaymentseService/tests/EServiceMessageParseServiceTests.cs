@@ -49,11 +49,12 @@ namespace zaltelin.Payments.eService.Tests
             fields[12] = "N";
             fields[13] = "1A";
             fields[22] = "Tytul";
-            var reply = parser.Create(Frame("22", "0", "1", "2", string.Join(",", fields) + ",DF0103414243DF0503281231"));
+            var reply = parser.Create(Frame("22", "0", "1", "2", "000017", string.Join(",", fields) + ",DF0103414243DF0503281231"));
 
             var transaction = reply.TransactionData;
             Assert.Equal(TransactionType.Sale, transaction.TransactionType);
             Assert.Equal(TransactionResult.Declined, transaction.TransactionResult);
+            Assert.Equal("000017", transaction.TransactionNumber);
             var details = transaction.Details;
             Assert.Equal("AUTH01", details.AuthorizationCode);
             Assert.Equal(new DateTime(2026, 12, 14), details.TransactionDate);

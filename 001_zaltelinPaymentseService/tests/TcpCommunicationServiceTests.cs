@@ -34,6 +34,17 @@ namespace zaltelin.Payments.eService.Tests
             });
             Assert.Equal("\u000220\u001C0\u001C00 Zażółć\u0003?", await link.SendDataAsync(request));
             await reply;
+
+            // A reply that arrives in two segments is read whole.
+            reply = Task.Run(async () =>
+            {
+                accepted.GetStream().ReadExactly(new byte[request.Length]);
+                accepted.GetStream().Write(Encoding.ASCII.GetBytes("\u000220\u001C0"));
+                await Task.Delay(200);
+                accepted.GetStream().Write(Encoding.ASCII.GetBytes("\u001C00\u0003!"));
+            });
+            Assert.Equal("\u000220\u001C0\u001C00\u0003!", await link.SendDataAsync(request));
+            await reply;
             link.Close();
             terminal.Stop();
         }

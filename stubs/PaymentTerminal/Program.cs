@@ -122,7 +122,7 @@ string Summary()
     return "RAPORT TRANSAKCJI|" + string.Join("|", groups);
 }
 
-// Command, status, type, result, then the 33 comma fields and the TLV tags as hex text.
+// Command, status, type, result, number, then the 33 comma fields and the TLV tags as hex text.
 string TransactionReply(string command, Transaction t)
 {
     var amount = t.Amount.ToString("0.00", CultureInfo.InvariantCulture);
@@ -153,7 +153,7 @@ string TransactionReply(string command, Transaction t)
     details[32] = "2";
     var reference = Convert.ToHexString(Encoding.ASCII.GetBytes($"REF{t.Number:D6}"));
     var tlv = $"DF01{reference.Length / 2:X2}{reference}DF0503{t.Time.AddYears(2):yyMM}31";
-    return Fields(command, "0", t.Type, t.Approved ? "1" : "2", string.Join(",", details.Select(d => d ?? "")) + "," + tlv);
+    return Fields(command, "0", t.Type, t.Approved ? "1" : "2", t.Number.ToString("D6"), string.Join(",", details.Select(d => d ?? "")) + "," + tlv);
 }
 
 static string Fields(params string[] fields) => string.Join(FS, fields);

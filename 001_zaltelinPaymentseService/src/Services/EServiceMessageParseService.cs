@@ -290,9 +290,7 @@ namespace zaltelin.Payments.eService.Services
                             TransactionData(ref parsedData, additionalData, tags);
                             parsedData.TransactionData.TransactionType = (TransactionType)(int.TryParse(parameters[2], out int transactionType) ? transactionType : 0);
                             parsedData.TransactionData.TransactionResult = (TransactionResult)(int.TryParse(parameters[3], out int transactionResult) ? transactionResult : 0);
-                            // Index 3 is used for both the transaction result and the transaction
-                            // number.
-                            parsedData.TransactionData.TransactionNumber = parameters[3];
+                            parsedData.TransactionData.TransactionNumber = parameters[4];
                         }
 
                         break;

@@ -125,10 +125,10 @@ namespace zaltelin.Payments.eService.Services
                         // static constructor registers.
                         result.Append(Encoding.GetEncoding("windows-1250").GetString(readBuffer, 0, bytes));
                     }
-                    while (stream.DataAvailable);
-                    // This logs the whole 1024-byte buffer, including stale bytes left from
-                    // earlier reads.
-                    logger?.LogDebug("<--" + PrepareLogMessage(readBuffer));
+                    // A reply ends with ETX and its checksum byte. A read of no bytes, on a closed
+                    // link, ends the loop.
+                    while (stream.DataAvailable || (bytes > 0 && (result.Length < 2 || result[result.Length - 2] != Convert.ToChar(ConstFlags.ETX))));
+                    logger?.LogDebug("<--" + PrepareLogMessage(Encoding.GetEncoding("windows-1250").GetBytes(result.ToString())));
                     isLastSendDataSucceeded = true;
                     return result.ToString();
                 }
@@ -183,6 +183,7 @@ namespace zaltelin.Payments.eService.Services
             }
             // The field is set only after a successful connect, so a failed attempt never replaces
             // client.
+            client?.Dispose();
             client = tempClient;
         }
 
