@@ -60,7 +60,8 @@ namespace zaltelin.Scale
                     break;
             }
 
-            // Each call replaces the port object without closing the previous one.
+            // A port opened by an earlier call is closed before it is replaced.
+            serialPort?.Close();
             serialPort = new SerialPort(portName, (int)rate, parity, dataBits, stopBits);
             serialPort.Open();
             if (serialPort.IsOpen)

@@ -12,10 +12,10 @@ namespace zaltelin.Scale
     public class ElzabScaleService : BaseScaleService, IScaleService
     {
         /// <summary>
-        /// Plain flag polled every 10 ms; it serialises the two async operations but is not atomic
+        /// Flag polled every 10 ms and taken atomically; it serialises the two async operations
         /// across threads.
         /// </summary>
-        private bool busy = false;
+        private int busy = 0;
 
         /// <summary>
         /// The logger type parameter is FawagScaleService, so callers must supply that logger type.
@@ -28,15 +28,13 @@ namespace zaltelin.Scale
         /// <returns>Informacja czy rozpoznano wagę</returns>
         public async Task<bool> ValidateConnection()
         {
-            while (busy)
+            while (Interlocked.CompareExchange(ref busy, 1, 0) == 1)
             {
                 await Task.Delay(10);
             }
 
             try
             {
-                busy = true;
-
                 if (serialPort != null && serialPort.IsOpen)
                 {
                     //write command elzab wired: <ESC>M<ETX>f<LF> 27, 77, 3, 102, 10
@@ -62,7 +60,7 @@ namespace zaltelin.Scale
             }
             finally
             {
-                busy = false;
+                Interlocked.Exchange(ref busy, 0);
             }
             return false;
         }
@@ -73,7 +71,7 @@ namespace zaltelin.Scale
         /// </summary>
         public async Task<decimal> WaitUntilStable(CancellationToken cancellationToken = default, int delay = 400)
         {
-            while (busy)
+            while (Interlocked.CompareExchange(ref busy, 1, 0) == 1)
             {
                 await Task.Delay(10, cancellationToken);
 
@@ -85,7 +83,6 @@ namespace zaltelin.Scale
 
             try
             {
-                busy = true;
                 CheckConnection();
 
                 if (serialPort.BytesToRead > 0)
@@ -144,7 +141,7 @@ namespace zaltelin.Scale
             }
             finally
             {
-                busy = false;
+                Interlocked.Exchange(ref busy, 0);
             }
         }
 

@@ -11,7 +11,7 @@ namespace zaltelin.Scale
     /// </summary>
     public class FawagScaleService : BaseScaleService, IScaleService
     {
-        private bool busy = false;
+        private int busy = 0;
 
         public FawagScaleService(ILogger<FawagScaleService> logger) : base(logger, new FawagMessageParseService()) { }
 
@@ -21,15 +21,13 @@ namespace zaltelin.Scale
         /// <returns>Informacja czy rozpoznano wagę</returns>
         public async Task<bool> ValidateConnection()
         {
-            while (busy)
+            while (Interlocked.CompareExchange(ref busy, 1, 0) == 1)
             {
                 await Task.Delay(10);
             }
 
             try
             {
-                busy = true;
-
                 if (serialPort != null && serialPort.IsOpen)
                 {
                     // "W" followed by CR LF.
@@ -55,7 +53,7 @@ namespace zaltelin.Scale
             }
             finally
             {
-                busy = false;
+                Interlocked.Exchange(ref busy, 0);
             }
             return false;
         }
@@ -68,7 +66,7 @@ namespace zaltelin.Scale
         /// </summary>
         public async Task<decimal> WaitUntilStable(CancellationToken cancellationToken = default, int delay = 400)
         {
-            while (busy)
+            while (Interlocked.CompareExchange(ref busy, 1, 0) == 1)
             {
                 await Task.Delay(10, cancellationToken);
 
@@ -80,7 +78,6 @@ namespace zaltelin.Scale
 
             try
             {
-                busy = true;
                 CheckConnection();
 
                 if (serialPort.BytesToRead > 0)
@@ -136,7 +133,7 @@ namespace zaltelin.Scale
             }
             finally
             {
-                busy = false;
+                Interlocked.Exchange(ref busy, 0);
             }
         }
 

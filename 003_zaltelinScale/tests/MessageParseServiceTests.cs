@@ -25,6 +25,10 @@ namespace zaltelin.Scale.Tests
 
             Assert.Equal(1250m, parser.ReadWeight(Fawag("005210", '1', 0)).Weight);
             Assert.False(parser.ReadWeight(Fawag("005210", 'x', 0)).IsSucced);
+
+            // The comma stays the decimal separator where the current culture groups with it.
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Assert.Equal(12.5m, parser.ReadWeight(Fawag("005210", '3', 0)).Weight);
         }
 
         [Fact]

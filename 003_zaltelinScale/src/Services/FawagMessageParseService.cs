@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -50,9 +51,8 @@ namespace zaltelin.Scale.Services
                 {
                     if (j == int.Parse(dotPositionText.ToString()))
                     {
-                        // The comma is parsed by decimal.TryParse under the current culture, so
-                        // the result depends on whether that culture uses ',' as its decimal
-                        // separator.
+                        // The comma is parsed as the decimal separator of pl-PL, whatever the
+                        // current culture.
                         decimalValue += $"{Convert.ToChar(weightText[j])},";
                     }
                     else
@@ -73,7 +73,7 @@ namespace zaltelin.Scale.Services
                     Stable = bits[5]
                 };
 
-                if (decimal.TryParse(decimalValue, out var weight))
+                if (decimal.TryParse(decimalValue, NumberStyles.Number, new CultureInfo("pl-PL"), out var weight))
                 {
                     // The frame carries an unsigned magnitude, and bit 4 supplies the sign.
                     result.Weight = result.Minus ? weight * -1 : weight;
