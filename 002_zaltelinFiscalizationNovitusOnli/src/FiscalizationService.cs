@@ -110,10 +110,14 @@ namespace zaltelin.Fiscalization.NovitusOnline
 
         public IFiscalizationResult<int> GetLastReciptNumber()
         {
-            // A null status throws here, unlike GetMainStatus, which reports error code 9999
-            // instead.
             var status = GetExtendedStatus();
-            return new FiscalizationResult<int>(null, status.LastPrintNumber);
+            if (status == null)
+            {
+                // Code 9999 marks that the device status could not be read, as in GetMainStatus.
+                return new FiscalizationResult<int>(null, 0, new FiscalizationError(9999));
+            }
+
+            return new FiscalizationResult<int>(null, status.LastReceiptNumber);
         }
 
         public IFiscalizationResult<DeviceMainStatus> GetMainStatus()
@@ -157,10 +161,14 @@ namespace zaltelin.Fiscalization.NovitusOnline
         public IFiscalizationResult<MechanismStatus?> GetMechanismStatus()
         {
             var ret = GetExtendedStatus();
+            if (ret == null)
+            {
+                return new FiscalizationResult<MechanismStatus?>(null, null, new FiscalizationError(9999));
+            }
+
             var mechanism = MechanismStatus.OK;
             // The checks are ordered so only the highest-priority fault is reported: paper out
-            // first, then mechanism error, then open cover. This method also throws if the status
-            // read returns null.
+            // first, then mechanism error, then open cover.
             if (ret.PaperOut)
             {
                 mechanism = MechanismStatus.PaperOut;
@@ -470,14 +478,13 @@ namespace zaltelin.Fiscalization.NovitusOnline
                 return cancelAndReturn(ret);
             }
 
-            // The status may be null if the status read fails, in which case this line throws
-            // after the invoice has already printed. LastPrintNumber is used for invoices, while
-            // receipts use LastReceiptNumber.
+            // The invoice has printed, so an unreadable status leaves the number at 0 instead of
+            // failing. LastPrintNumber is used for invoices, while receipts use LastReceiptNumber.
             var status = GetExtendedStatus();
             return new FiscalizationResult<CountersStatus>(null, new CountersStatus()
             {
                 IdentificationNumber = uniqueNumber,
-                LastReceiptNumber = status.LastPrintNumber
+                LastReceiptNumber = status?.LastPrintNumber ?? 0
             });
 
             // Every failure after the header was opened cancels the transaction on the device
@@ -1415,11 +1422,13 @@ namespace zaltelin.Fiscalization.NovitusOnline
 			}
 			#endregion fiskalization logic
 
+            // The receipt has been issued, so an unreadable status leaves the number at 0 instead
+            // of failing.
             var status = GetExtendedStatus();
             return new FiscalizationResult<CountersStatus>(null, new CountersStatus()
             {
                 IdentificationNumber = uniqueNumber,
-                LastReceiptNumber = status.LastReceiptNumber
+                LastReceiptNumber = status?.LastReceiptNumber ?? 0
             });
 
         }

@@ -50,6 +50,12 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
                 "0;0;1;0;0;0;0;0;1;0;1;2$y\r\r\rCard\r24.50/0.00/0.00/20.00/4.50/0.00/",
                 "DLE",
             }, link.Sent);
+
+            // An unreadable status after the receipt is issued still reports it as printed.
+            link.Status = "?";
+            result = service.PrintReceipt(Receipt(Pay(PaymentMethod.Cash, 30m)));
+            Assert.True(result.Succeded);
+            Assert.Equal(0, result.Result.LastReceiptNumber);
         }
 
         [Fact]
@@ -122,6 +128,8 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
                 "DLE",
             }, link.Sent);
             Assert.Throws<ArgumentOutOfRangeException>(() => service.PrintInvoice(Invoice("INNA")));
+            link.Status = "?";
+            Assert.True(service.PrintInvoice(Invoice(null), printKsefInfo: false).Succeded);
             Assert.Throws<ArgumentOutOfRangeException>(() => service.PrintInvoice(Invoice("INNE")));
         }
 
@@ -202,10 +210,12 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
             var status = service.GetMainStatus().Result;
             Assert.True(status.PaperRunningOut);
             Assert.False(status.CommandQueueEmpty);
-            Assert.Equal(9, service.GetLastReciptNumber().Result);
+            Assert.Equal(5, service.GetLastReciptNumber().Result);
 
             link.Status = "?";
             Assert.Equal(9999, service.GetMainStatus().Error.Code);
+            Assert.Equal(9999, service.GetLastReciptNumber().Error.Code);
+            Assert.Equal(9999, service.GetMechanismStatus().Error.Code);
         }
 
         [Fact]
