@@ -139,9 +139,7 @@ namespace Telteno.TransferWebhooks.Models
       /// <returns></returns>
       public override int GetHashCode()
       {
-        // The hash is case-sensitive while Equals is not, so values differing only in case can
-        // hash apart in dictionaries and sets.
-        return this.Value?.GetHashCode() ?? 0;
+        return this.Value != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(this.Value) : 0;
       }
 
       /// <summary>

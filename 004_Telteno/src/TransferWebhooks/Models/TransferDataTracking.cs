@@ -155,9 +155,7 @@ namespace Telteno.TransferWebhooks.Models
       /// <returns></returns>
       public override int GetHashCode()
       {
-        // Hashes with case-sensitive string hashing, which does not agree with the
-        // case-insensitive Equals for values differing only in case.
-        return this.Value?.GetHashCode() ?? 0;
+        return this.Value != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(this.Value) : 0;
       }
 
       /// <summary>
