@@ -1,7 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Telteno.Capital.Client;
-using Telteno.Capital.Models;
 using Telteno.Core.Client;
 
 namespace Telteno.Capital.Services

@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Text.Json;
 using System.Text.Json.Serialization;
 using Telteno.Core;
 
