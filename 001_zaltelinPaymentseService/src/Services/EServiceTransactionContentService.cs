@@ -28,7 +28,7 @@ namespace zaltelin.Payments.eService.Services
 
             // The checksum starts at 3, the ETX value, and XORs in every data byte. The data "AB"
             // gives 0x03^0x41^0x42 = 0x00. STX is not included.
-            var result = new BitArray(new byte[] { 3 });
+            var result = new BitArray(new byte[] { ConstFlags.ETX });
             for (int i = 0; i < dataBytes.Length; i++)
             {
                 result = result.Xor(new BitArray(new byte[] { dataBytes[i] }));
@@ -79,7 +79,7 @@ namespace zaltelin.Payments.eService.Services
         public string LastTransactionData(string desiredTransactionIndex = "1", string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)27).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.LastTransactionDataRead).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -90,7 +90,7 @@ namespace zaltelin.Payments.eService.Services
         public string TerminalStatusRead(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)20).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.StatusRead).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             return buffer.ToString();
@@ -121,7 +121,7 @@ namespace zaltelin.Payments.eService.Services
         public string ReadBatchData(int transactoionIndex = 1, string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)24).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.TransactionReport).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append("1");// Rozliczenie
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -135,7 +135,7 @@ namespace zaltelin.Payments.eService.Services
         public string TransactionEnd(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)22).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.TransactionEnd).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append("1");// Rozliczenie
             return buffer.ToString();
@@ -144,7 +144,7 @@ namespace zaltelin.Payments.eService.Services
         public string BatchSummary(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)25).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.SummaryReport).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append("1");// Rozliczenie
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -155,7 +155,7 @@ namespace zaltelin.Payments.eService.Services
         public string Reconciliation(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)21).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.Reconciliation).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -166,7 +166,7 @@ namespace zaltelin.Payments.eService.Services
         public string TransactionReportAnalysisGenerate(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)33).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.TransactionAnalysis).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -177,7 +177,7 @@ namespace zaltelin.Payments.eService.Services
         public string TransactionReportCardsetsTransactions(int transactoionIndex = 1, string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)34).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.TransactionAnalysisDetails).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             buffer.Append(Convert.ToChar(ConstFlags.FS));
@@ -191,7 +191,7 @@ namespace zaltelin.Payments.eService.Services
         public string TransactionReportTotalSummary(string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)35).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.TransactionAnalysisSummary).ToString());// Identyfikator zlecenia
             return buffer.ToString();
         }
 
@@ -202,7 +202,7 @@ namespace zaltelin.Payments.eService.Services
         public string DataInput(int sequencePromptNumber, bool isSignWeryfied, string cashRegisterNumber = "1")
         {
             var buffer = new StringBuilder();
-            buffer.Append(((int)23).ToString());// Identyfikator zlecenia
+            buffer.Append(((int)JobIdentifier.DataInput).ToString());// Identyfikator zlecenia
             buffer.Append(Convert.ToChar(ConstFlags.FS));
             buffer.Append(cashRegisterNumber);
             buffer.Append(Convert.ToChar(ConstFlags.FS));
