@@ -50,7 +50,7 @@ namespace zaltelin.Payments.eService.Services
         private void DailyReportSummary(ref EServiceTerminalData terminalData, string data)
         {
             terminalData.DailyReportData = new DailyReport();
-            string[] parameters = data.Split(new[] { '|', ',' }); ;
+            string[] parameters = data.Split(new[] { '|', ',' });
             terminalData.DailyReportData.SummaryText = parameters[0];
             terminalData.DailyReportData.SalesText = parameters[1];
             terminalData.DailyReportData.SalesQuantity = !string.IsNullOrEmpty(parameters[2])
@@ -202,10 +202,10 @@ namespace zaltelin.Payments.eService.Services
                   ? decimal.Parse(additionalData[31])
                   : decimal.Zero;
             terminalData.TransactionData.Details.CardOfflineBalance = cardOfflineBalance;
-            var value32 = !string.IsNullOrEmpty(additionalData[32])
+            var dccCurrencyPrecision = !string.IsNullOrEmpty(additionalData[32])
                  ? int.Parse(additionalData[32])
                  : 0;
-            terminalData.TransactionData.Details.DccCurrencyPrecision = value32;
+            terminalData.TransactionData.Details.DccCurrencyPrecision = dccCurrencyPrecision;
             terminalData.TransactionData.Details.BlikReferenceCode = tags.ContainsKey("DF01") ? tags["DF01"] : null;
             terminalData.TransactionData.Details.BlikEnteredCode = tags.ContainsKey("DF02") ? tags["DF02"] : null;
             // DF05 is read as two two-digit numbers, in the order the YearMonth constructor takes
@@ -231,8 +231,7 @@ namespace zaltelin.Payments.eService.Services
                         IsValid = false
                     };
                 }
-                string dataString = ClearData(data);
-                data = dataString.ToString();
+                data = ClearData(data);
                 // parameters[0] is the command and parameters[1] is the completion status. Both
                 // must be integers or the reply is treated as invalid.
                 var parameters = data.Split(new[] { Convert.ToChar(ConstFlags.FS) });
@@ -285,8 +284,8 @@ namespace zaltelin.Payments.eService.Services
                         {
                             // TLV tags are read from the cleaned frame, not from the split fields,
                             // because they follow the last comma.
-                            var tags = ParseAllTLVTags(dataString);
-                            tags = TlvInteroreter.ConvertTags(tags);
+                            var tags = ParseAllTLVTags(data);
+                            tags = TlvInterpreter.ConvertTags(tags);
                             TransactionData(ref parsedData, additionalData, tags);
                             parsedData.TransactionData.TransactionType = (TransactionType)(int.TryParse(parameters[2], out int transactionType) ? transactionType : 0);
                             parsedData.TransactionData.TransactionResult = (TransactionResult)(int.TryParse(parameters[3], out int transactionResult) ? transactionResult : 0);

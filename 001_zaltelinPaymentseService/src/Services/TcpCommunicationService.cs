@@ -82,7 +82,7 @@ namespace zaltelin.Payments.eService.Services
             }
         }
 
-        public async Task<string> SendDataAsync(byte[] data, zaltelin.Payments.Abstractions.Interfaces.ILogger logger = null)
+        public async Task<string> SendDataAsync(byte[] data, ILogger logger = null)
         {
             if (data == null)
             {

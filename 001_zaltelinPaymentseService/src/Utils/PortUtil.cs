@@ -25,13 +25,13 @@ namespace zaltelin.Payments.eService.Utils
 
         public static int GetFirstFreePort(int startPort, int portsToCheck)
         {
-            var range = System.Linq.Enumerable.Range(startPort, portsToCheck);
-            int port = System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.Except(range, usedPorts()));
+            var range = Enumerable.Range(startPort, portsToCheck);
+            int port = range.Except(usedPorts()).FirstOrDefault();
             // Zero doubles as "none found", so a range that contains port 0 cannot report port 0
             // as free.
             if (port == default)
             {
-                throw new Exception($"Nie udało się znaleźć wolnego portu w zakresie od {System.Linq.Enumerable.First(range)} do {System.Linq.Enumerable.Last(range)}");
+                throw new Exception($"Nie udało się znaleźć wolnego portu w zakresie od {range.First()} do {range.Last()}");
             }
             else
             {

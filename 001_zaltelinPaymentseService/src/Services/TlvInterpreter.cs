@@ -8,7 +8,7 @@ namespace zaltelin.Payments.eService.Services
     /// Turns the hex-text values of the TLV tags DF01 and DF02 into ASCII text; every other tag
     /// is passed as given.
     /// </summary>
-    internal static class TlvInteroreter
+    internal static class TlvInterpreter
     {
         public static Dictionary<string, string> ConvertTags(Dictionary<string, string> tags)
         {
