@@ -259,7 +259,7 @@ namespace zaltelin.Fiscalization.NovitusOnline
 
         public IFiscalizationResult MonthlyReport(YearMonth date, bool isNotFiscal = false)
         {
-            var year = new DateTime(date.Year, date.Month, 1);
+            var start = new DateTime(date.Year, date.Month, 1);
             DateTime end;
             if (date.Month == 12)
             {
@@ -275,7 +275,7 @@ namespace zaltelin.Fiscalization.NovitusOnline
             // The range runs from the first to the last day of the month. The year is cut to two
             // digits with leading zeros removed, so 2005 becomes "5" and 2024 becomes "24". A year
             // 2000 would produce an empty field.
-            var parameters = year.Year.ToString().Substring(2).TrimStart('0') + ";" + year.Month.ToString().TrimStart('0') + ";" + year.Day.ToString().TrimStart('0') + ";";
+            var parameters = start.Year.ToString().Substring(2).TrimStart('0') + ";" + start.Month.ToString().TrimStart('0') + ";" + start.Day.ToString().TrimStart('0') + ";";
             parameters += end.Year.ToString().Substring(2).TrimStart('0') + ";" + end.Month.ToString().TrimStart('0') + ";" + end.Day.ToString().TrimStart('0') + ";";
             // The final parameter selects the report type: 7 for a non-fiscal report and 6 for a
             // fiscal one.
@@ -1095,13 +1095,13 @@ namespace zaltelin.Fiscalization.NovitusOnline
                 return ret;
         }
 
-        private SendMessageStatus PrintNonFiscalJustifiedLine(int printNumber, int lineNumber, bool bold, string left, string right, int normalLineHeight = 60)
+        private SendMessageStatus PrintNonFiscalJustifiedLine(int printNumber, int lineNumber, bool bold, string left, string right, int normalLineWidth = 60)
         {
             // The gap is filled so that left and right text together span 60 columns, or 30 when
             // bold, since bold text is double width. For example, a 6-character left and a
             // 10-character right get 44 spaces. Overlong text gets no padding, and left or right
             // must not be null.
-            var middle = new string(' ', Math.Max(0, (bold ? normalLineHeight / 2 : normalLineHeight) - left.Count() - right.Count()));
+            var middle = new string(' ', Math.Max(0, (bold ? normalLineWidth / 2 : normalLineWidth) - left.Count() - right.Count()));
             var text = left + middle + right;
 
             return PrintNonFiscalLine(printNumber, lineNumber, bold, false, false, text);
@@ -1314,7 +1314,7 @@ namespace zaltelin.Fiscalization.NovitusOnline
             {
                 // Returnable packages are sent after all sale lines and before payments. The
                 // format is value/name/ followed by the quantity.
-                ret = SendAndCheckState($"6", "$d", $"{item.Value.ToDecimalString()}/{item.PackageName}/\r{item.Quantity}\r", true);
+                ret = SendAndCheckState("6", "$d", $"{item.Value.ToDecimalString()}/{item.PackageName}/\r{item.Quantity}\r", true);
                 if (!ret.IsSuccess)
                 {
                     return cancelAndReturn(ret);
@@ -1379,7 +1379,7 @@ namespace zaltelin.Fiscalization.NovitusOnline
                 var paymentNames = $"\r\r\r{paymentsNames}{receiptTotalValue.ToDecimalString()}/0.00/0.00/{cashPayment.ToDecimalString()}/{payments}0.00/";
                 #endregion remaining fiskalization parameters
                 #endregion fiskalization parameters
-                ret = SendAndCheckState($"{payment}", "$y", $"{paymentNames}", true);
+                ret = SendAndCheckState(payment, "$y", paymentNames, true);
             }
             #endregion logic without split payment
             #region logic with split payment
@@ -1406,8 +1406,7 @@ namespace zaltelin.Fiscalization.NovitusOnline
                     ret = SendAndCheckState($"20;{AdditionalReceiptFooterDescriptionLine}", "$z", $"{line}\r", true);
                     if (!ret.IsSuccess)
                     {
-                        // ReSharper disable once UnusedVariable
-                        var clearAdditionalFooterResult = SendAndCheckState("28;0", "$z", string.Empty, true);
+                        SendAndCheckState("28;0", "$z", string.Empty, true);
                         return ret.ToFiscalizationResult<CountersStatus>(null);
                     }
                 }

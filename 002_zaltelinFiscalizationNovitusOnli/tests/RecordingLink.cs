@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using zaltelin.Fiscalization.NovitusOnline.Interface;
+using zaltelin.Fiscalization.NovitusOnline.Utils;
 
 namespace zaltelin.Fiscalization.NovitusOnline.Tests
 {
@@ -26,7 +27,7 @@ namespace zaltelin.Fiscalization.NovitusOnline.Tests
 
         public string SendData(byte[] data)
         {
-            if (data.Length == 1 && data[0] == 0x10)
+            if (data.Length == 1 && data[0] == ConstFlags.DLE2)
             {
                 Sent.Add("DLE");
                 return Frame(Status);
