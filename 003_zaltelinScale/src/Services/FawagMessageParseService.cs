@@ -39,14 +39,14 @@ namespace zaltelin.Scale.Services
                 // A digit giving the index within the six weight characters after which the
                 // decimal comma goes; a non-digit throws and yields an unsuccessful result.
                 var dotPositionText = Convert.ToChar(msg[7]);
-                var platformStatusText = msg[8];
+                var platformStatus = msg[8];
 
-                var bits = new BitArray(new byte[] { platformStatusText });
+                var bits = new BitArray(new byte[] { platformStatus });
 
                 string decimalValue = string.Empty;
 
                 // Weight characters are taken last to first, so the text is reversed. For example,
-                // "123456" with position 2 gives "654,321".
+                // "123456" with position 2 gives "6543,21".
                 for (int j = weightText.Count() - 1; j >= 0; j--)
                 {
                     if (j == int.Parse(dotPositionText.ToString()))
