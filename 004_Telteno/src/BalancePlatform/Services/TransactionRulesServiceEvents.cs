@@ -3,7 +3,6 @@
 using System;
 using Telteno.BalancePlatform.Models;
 using Telteno.Core.Client;
-using Telteno.Core.Interfaces;
 using Telteno.Core.Options;
 using Microsoft.Extensions.Logging;
 

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telteno.Core;
 using Telteno.Core.Auth;
-using Telteno.Core.Serialization;
 using Telteno.Core.Client;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;

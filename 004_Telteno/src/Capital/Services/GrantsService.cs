@@ -11,7 +11,6 @@ using Telteno.Capital.Client;
 using Telteno.Capital.Models;
 using Telteno.Core.Auth;
 using Telteno.Core.Client;
-using Telteno.Core.Client.Converters;
 using Telteno.Core.Client.Extensions;
 
 using Microsoft.Extensions.Http;

@@ -4,7 +4,6 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using Telteno.Core.Client;
 using Telteno.Core.Options;
-using Telteno.Core.Serialization;
 using Telteno.Capital.Models;
 using System.Web;
 

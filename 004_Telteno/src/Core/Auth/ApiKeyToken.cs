@@ -1,4 +1,5 @@
 using System.Net.Http;
+using Telteno.Core.Client;
 
 namespace Telteno.Core.Auth
 {
@@ -38,7 +39,7 @@ namespace Telteno.Core.Auth
     {
         private readonly ApiKeyToken apiKeyToken;
 
-        public ApiKeyTokenProvider(Telteno.Core.Client.TeltenoOptionsProvider teltenoOptionsProvider)
+        public ApiKeyTokenProvider(TeltenoOptionsProvider teltenoOptionsProvider)
         {
             apiKeyToken = new ApiKeyToken(teltenoOptionsProvider.Options.ApiKey ?? string.Empty);
         }
